@@ -1,0 +1,14 @@
+using System.IO;
+
+namespace FindBookLite.AppCode
+{
+    /// <summary>
+    /// StartCameraDialog has an empty body, so calling it has no effect.
+    /// </summary>
+    public class coramaCall
+    {
+        public void StartCameraDialog(System.IO.FileInfo file)
+        {
+        }
+    }
+}

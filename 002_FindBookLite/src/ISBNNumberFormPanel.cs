@@ -1,0 +1,298 @@
+using System;
+using System.Drawing;
+using System.Windows;
+using System.Windows.Forms;
+using Fluid;
+using Fluid.Controls;
+using FindBookLite.AppCode;
+using FindBookLite.ListBoxes;
+using FindBookLiteLib.AppCode;
+using FindBookLiteLib;
+using MobileUtility;
+namespace FindBookLite 
+{
+	/// <summary>
+	/// Number-pad screen for typing an ISBN; the pad drives the text box through
+	/// numPad_TextChanged, and Enter is raised only once a length check passes.
+	/// </summary>
+	public class ISBNNumberFormPanel : FluidPanel
+	{
+		private NumericPad numPad;
+		private FluidTextBox weightTextBox;
+		private FluidLabel weightLabel;
+		
+		private FluidTextBox selectedTextBox;
+		
+		public ISBNNumberFormPanel(int x, int y, int w, int h) : base(x, y, w, h)
+		{
+			
+		}
+		
+		protected override void InitControl()
+		{
+			base.InitControl();
+			// The panel itself is double-buffered while the pad below turns its own buffering off.
+			EnableDoubleBuffer = true;
+			Bounds =  new Rectangle(0, 0, 240, 300);
+			BackColor =  Color.FromArgb(32, 32, 32);
+			//
+			numPad =  new NumericPad(0, 100, Width, 200);
+			((FluidLabel) numPad.Buttons[3]).Text = "清除";
+			numPad.EnableDoubleBuffer = false;
+			numPad.Corners = Fluid.Drawing.RoundedCorners.None;
+			numPad.Anchor = AnchorStyles.None;
+			((FluidLabel) numPad.Buttons[11]).Text = "離開";
+			((FluidControl) numPad.Buttons[11]).BackColor = Color.FromArgb(48, 0, 0);
+			
+			// Callers get Enter only through OnEnter, which applies the empty and length checks
+			// first.
+			numPad.SpecialKeyClick += new EventHandler(numPad_SpecialKeyClick);
+			numPad.ButtonClick += new EventHandler<NumericPanelEventArgs>(numPad_ButtonClick);
+			numPad.TextChanged += new EventHandler(numPad_TextChanged);
+			((FluidLabel) numPad.Buttons[12]).Text = String.Empty;
+			((FluidControl) numPad.Buttons[12]).Enabled =  false;
+			
+			((FluidLabel) numPad.Buttons[14]).Text = String.Empty;
+			((FluidControl) numPad.Buttons[14]).Enabled =  false;
+			
+			// Listens for the pad's own Enter event; the panel's Enter event is raised only from
+			// OnEnter.
+			numPad.Enter += new EventHandler(numPad_Enter);
+			numPad.Anchor = AnchorStyles.None;
+			this.Controls.Add(numPad);
+			
+			string text =  "請輸入 ISBN 碼";
+			int offset = 5;
+			
+			// Passing the label by ref makes AddTextLabel assign weightLabel as well as returning
+			// the box.
+			weightTextBox = AddTextLabel(text, offset, ref this.weightLabel, true);
+			weightTextBox.TextChanged += new EventHandler(textbox_TextChanged);
+			
+			weightTextBox.Top += 4;
+			
+			// SelectedTextBox starts as the same control as weightTextBox, so Weight reads what
+			// the pad writes until a caller sets another box.
+			selectedTextBox = weightTextBox;
+			
+			this.Controls.Add(weightTextBox);
+			
+		}
+		
+		private void textbox_TextChanged(object sender, EventArgs e)
+		{
+			string _weight = ((FluidLabel) weightTextBox).Text;
+			string _numpadText = this.numPad.Text;
+			string _inputValue = String.Empty;
+			
+		}
+		
+		public void Clear()
+		{
+			((FluidLabel) SelectedTextBox).Text = String.Empty;
+			numPad.Text = String.Empty;
+		}
+		
+		public FluidTextBox SelectedTextBox
+		{
+			get { return selectedTextBox; }
+			set { selectedTextBox = value; }
+		}
+		
+		private void numPad_TextChanged(object sender, EventArgs e)
+		{
+			string text = numPad.Text;
+			
+			// The equality check skips rewriting and caret moves when the text already matches.
+			if (((FluidLabel) selectedTextBox).Text != text)
+			{
+				((FluidLabel) selectedTextBox).Text = text;
+				// The caret goes after the last character, but its length comes from
+				// weightTextBox, which only equals the selected box while both are the same
+				// control.
+				selectedTextBox.Select(this.Weight.Length, 0);
+			}
+		}
+		
+		public string Weight
+		{
+			get { return ((FluidLabel) weightTextBox).Text; }
+			set 
+			{ 
+				((FluidLabel) weightTextBox).Text = value;
+				((FluidLabel) SelectedTextBox).Text = value;
+				// Setting the pad text last raises numPad_TextChanged, which finds the box already
+				// equal and does nothing more.
+				numPad.Text = value;
+			}
+		}
+		
+		private FluidTextBox AddTextLabel(string title, int top, ref FluidLabel label, bool visible)
+		{
+			
+			
+			label = new FluidLabel(title, 10, top + 5, Width - 20, 20);
+			label.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+			label.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Regular);
+			label.ForeColor = Color.White;
+			label.ShadowColor = Color.Black;
+			label.Visible = visible;
+			this.Controls.Add(label);
+			
+			FluidTextBox textBox = new FluidTextBox("", 10, top + 25, Width - 20, 24);
+			textBox.Anchor = AnchorStyles.Left | AnchorStyles.Right;
+			textBox.Visible = visible;
+			// The system input panel stays hidden because input comes only from the on-screen pad.
+			textBox.CanShowInputPanel = false;
+			this.Controls.Add(textBox);
+			
+			return textBox;
+		}
+		
+		private void numPad_SpecialKeyClick(object sender, EventArgs e)
+		{
+			this.Visible = false;
+			BrowserClient.Instance.Visible = true;
+			BrowserClient.Instance.Show(ShowTransition.FadeIn);
+		}
+		
+		private void numPad_Enter(object sender, EventArgs e)
+		{
+			OnEnter();
+		}
+		
+		public event EventHandler Enter;
+		
+		protected virtual void OnEnter()
+		{
+			// With no Enter subscriber nothing happens at all, not even the empty or length
+			// messages.
+			if (this.Enter != null)
+			{
+				if (Weight != "")
+				{
+					// Any non-empty text shorter than 10 characters is refused, so "97801" shows a
+					// message and Enter is not raised.
+					if (Weight.Length < 10)
+					{
+						MessageDialog.Show("請輸入完整的 ISBN 碼", "確定");
+						return;
+					}
+					BrowserClient.Instance.Visible = true;
+					this.Enter(this, EventArgs.Empty);
+				}
+				else
+				{
+					MessageDialog.Show("您尚未輸入 ISBN 碼", "確定", null);
+				}
+				
+			}
+		}
+		
+		private void numPad_ButtonClick(object sender, NumericPanelEventArgs e)
+		{
+			if (this.IsNeedVibrate(e.ButtonIndex))
+			{
+				Vibrate.Play(Config.VibrateTime);
+			}
+		}
+		
+		private bool IsNeedVibrate(int nNumberIndex)
+		{
+			if (!Config.NumberPadVibrate)
+			{
+				return false;
+			}
+			
+			// Only these button indices vibrate; 3, 7, 11, 12 and 14 stay silent.
+			int[] needPlays = new int[] { 0, 1, 2, 4, 5, 6, 8, 9, 10, 13 };
+			
+			foreach (int i in needPlays)
+			{
+				if (nNumberIndex == i)
+				{
+					return true;
+				}
+			}
+			
+				
+			return false;
+		}
+		
+		protected override void OnSizeChanged(Size oldSize, Size newSize)
+		{
+			base.OnSizeChanged(oldSize, newSize);
+			int nWidth0 = Width;
+			int nHeight0 = Height;
+			// A taller-than-wide panel stacks the pad under the text box; otherwise the pad sits
+			// to its right.
+			if (nHeight0 > nWidth0 )
+			{
+				LayoutVertical(nWidth0);
+			}
+			else
+			{
+				LayoutHorizontal(nHeight0);
+			}
+		}
+		
+		private void LayoutHorizontal(int h0)
+		{
+			// This method can run before InitControl has added the controls.
+			if (this.Controls.Count == 0)
+			{
+				return;
+			}
+			
+			foreach (FluidControl control1 in this.Controls)
+			{
+				if (control1.Anchor != AnchorStyles.None)
+				{
+					// Every anchored control (label and text box) is fixed at 170 scaled pixels
+					// wide in landscape.
+					control1.Width = ScaleX(170);
+				}
+			}
+			
+			// The pad starts 6 scaled pixels right of the text box and overhangs the top and
+			// bottom by 2 pixels each.
+			int l0 = weightTextBox.Right + ScaleX(6);
+			numPad.Bounds = new Rectangle(l0, -2, Width - l0 + 1, h0 + 4);
+		}
+		
+		private void LayoutVertical(int w0)
+		{
+			if (this.Controls.Count == 0)
+			{
+				return;
+			}
+			
+			foreach (FluidControl control1 in this.Controls)
+			{
+				if (control1.Anchor != AnchorStyles.None)
+				{
+					control1.Width = w0 - ScaleX(20);
+				}
+			}
+			
+			int t0 = weightTextBox.Bottom + ScaleY(6);
+			// The pad is capped at four button rows, e.g. 4 × 50 = 200 pixels, and is pinned to
+			// the bottom edge.
+			int h = numPad.ButtonHeight * 4;
+			int p = -1;
+			int h1 = Height - t0 - p;
+			if (h < h1)
+			{
+				h1 = h;
+				t0 = Height - h1 - p;
+			}
+			else
+			{
+				t0 = Height - h1 - p;
+			}
+			
+			// p is -1, so the pad reaches one pixel beyond each side edge.
+			numPad.Bounds = new Rectangle(p, t0, Width - p - p, h1 + 1);
+		}
+	}
+}

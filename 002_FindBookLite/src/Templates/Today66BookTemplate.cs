@@ -1,0 +1,143 @@
+namespace FindBookLite.Templates
+{
+    using FindBookLite;
+    using FindBookLiteLib.AppCode;
+    using FindBookLiteLib.ValueObject;
+    using Fluid.Controls;
+    using System;
+    using System.Drawing;
+    using System.Text;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Row template for the daily best-seller list. It binds a Book66Item.
+    /// </summary>
+    public class Today66BookTemplate : FluidTemplate
+    {
+        
+        private const int fontSizeHeight = 30;
+        private StringBuilder sBuilder = new StringBuilder();
+
+        // 要秀出圖片的按鈕，做為 Layout 使用
+        private FluidButton btnBookImage;
+        private FluidLabel lblISBN;
+
+        protected override void InitControl()
+        {
+            base.InitControl();
+
+            Font fontItem = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold);
+            // This is the design-time row size. Child positions assume a 240-pixel width.
+            this.Bounds = new Rectangle(0, 0, 240, 50);
+
+            Image image1 = FindBookLite.Properties.Resources.DemoEmpty;
+            int width = image1.Width;
+            int height = image1.Height;
+
+            // 小圖
+            this.btnBookImage = new FluidButton("", 7, 7, 48, 48);
+            this.btnBookImage.LineAlignment = StringAlignment.Center;
+            this.btnBookImage.Alignment = StringAlignment.Near;
+            this.btnBookImage.Anchor = AnchorStyles.None;
+            this.btnBookImage.Image = image1;
+            this.btnBookImage.Width = 48;
+            this.btnBookImage.Height = 48;
+            btnBookImage.Enabled = false;
+            this.btnBookImage.Shape = ButtonShape.Oval;
+
+            this.Controls.Add(this.btnBookImage);
+
+            int labY = 8;
+            int labX = this.btnBookImage.Right + 5;
+
+            this.lblISBN = new FluidLabel("", labX, labY, 180, fontSizeHeight);
+            this.lblISBN.Alignment = StringAlignment.Near;
+            this.lblISBN.Format = new StringFormat(StringFormatFlags.NoClip);
+            this.lblISBN.Anchor = AnchorStyles.Top | AnchorStyles.Right | AnchorStyles.Bottom | AnchorStyles.Left;
+            this.lblISBN.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
+
+            this.Controls.Add(this.lblISBN);
+
+            FluidLabel lblViewMore = new FluidLabel("", 140, 77, 100, 10);
+            lblViewMore.Alignment = StringAlignment.Far;
+            lblViewMore.Font = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
+            lblViewMore.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
+            lblViewMore.Text = "看更多簡介 >>";
+            this.Controls.Add(lblViewMore);
+        }
+
+        private void bpoint_Click(object sender, EventArgs e)
+        {
+            FluidButton fluidbtn = sender as FluidButton;
+            MessageDialog.Show("測試 Click Event", "OK");
+        }
+
+        #region [method]繫節資料來源
+        protected override void OnBindValue(object value)
+        {
+            Book66Item item = value as Book66Item;
+            if (item != null)
+            {
+                this.lblISBN.Text = this.getItemContext(item);
+                // At exactly 240 wide the cover is forced to 48x67. Wider rows use the image's own
+                // size. Narrower rows keep the previously bound image.
+                if (base.Width == 240)
+                {
+                    this.btnBookImage.Image = ImageUtil.GetISBNImageFileSmall(item.ISBN);
+                    this.btnBookImage.Width = 48;
+                    this.btnBookImage.Height = 67;
+                    return;
+                }
+                else if (base.Width > 240)
+                {
+                    this.btnBookImage.Image = ImageUtil.GetISBNImageFileSmall(item.ISBN);
+                    this.btnBookImage.Width = ImageUtil.GetISBNImageFileSmall(item.ISBN).Width;
+                    this.btnBookImage.Height = ImageUtil.GetISBNImageFileSmall(item.ISBN).Height;
+                    return;
+                }
+            }
+            else
+            {
+                // Non-Book66Item or null values show the empty placeholder cover.
+                this.lblISBN.Text = string.Empty;
+                this.btnBookImage.Image = ImageResource.DemoBookEmptyS;
+                this.btnBookImage.Width = ImageResource.DemoBookEmptyS.Width;
+                this.btnBookImage.Height = ImageResource.DemoBookEmptyS.Height;
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        ///  每個 Item 應該要呈現的內容
+        /// </summary>
+        /// <param name="oItemVO"></param>
+        /// <returns></returns>
+        private string getItemContext(Book66Item oItemVO)
+        {
+            // The shared builder is emptied before each item is formatted.
+            sBuilder.Remove(0, sBuilder.Length);
+            string bookName = oItemVO.BookName;
+            // Names of 21 characters or more keep their first 21 characters and get "...". A name
+            // of exactly 21 characters only gains the suffix.
+            if (bookName.Length >= 21)
+            {
+                bookName = bookName.Substring(0, 21) + "...";
+            }
+
+            sBuilder.Append(bookName);
+            // BookName must be non-empty, because its last character is read.
+            if (bookName.Substring(bookName.Length - 1) != "\n")
+            {
+                sBuilder.Append("\n");
+            }
+            // The StorePrice value is shown under this label.
+            sBuilder.Append("網路書店 : " + oItemVO.StorePrice + "\n");
+            string author = StringUtil.offSetStirng(oItemVO.Author, 10, 8);
+            sBuilder.Append("作者 : " + author + "\n");
+            return sBuilder.ToString();
+        }
+
+
+    }
+}
