@@ -15,7 +15,7 @@ namespace FindBookLiteLib
             {
                 if (_defaultThemeConfig == null)
                 {
-                    string app_path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                    string app_path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
                     string conf_file = Path.Combine(app_path, @"Skin\DefaultTheme.xml");
 
                     _defaultThemeConfig=MobileConfiguration.GetConfigFile(conf_file);
@@ -100,7 +100,7 @@ namespace FindBookLiteLib
             {
                 string sWorkFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
                 string sSqlitFileName = MobileConfiguration.Settings["SqlitConn"];
-                string sConnType = "URI=file:" + sWorkFolder + "\\Data\\" + sSqlitFileName; 
+                string sConnType = "URI=file:" + Path.Combine(Path.Combine(sWorkFolder, "Data"), sSqlitFileName); 
 
 
                  
