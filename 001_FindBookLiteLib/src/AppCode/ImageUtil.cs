@@ -115,7 +115,7 @@ namespace FindBookLiteLib.AppCode
                 {
                     ImgNew = MobileUtility.MobileImage.ByteConvertToImage(ImgOriginalFile);
                    
-                    ImgNew.Save(ssSaveFile, ImageFormat.Jpeg);
+                    ImgNew.Save(ssSaveFile.Replace('\\', Path.DirectorySeparatorChar), ImageFormat.Jpeg);
                     ImgNew.Dispose(); ImgNew = null;
                 }
             }
