@@ -111,7 +111,7 @@ namespace FindBookLite
             FindBookLiteLib.Themes.Theme.Current = new FindBookLiteLib.Themes.DefaultTheme();
             InitializeComponent();//設置畫面
             Host.Bounds = Host.ClientBounds;
-            this.Bounds = new Rectangle(0, 0, 240, 300);
+            this.ClientSize = new Size(240, 300);
             Host.BackColor = Color.Red;//設置底下主視窗背景為紅色,且為其本身的素材
 
  

@@ -46,9 +46,10 @@ namespace FindBookLiteLib.DAO
         #region ----- 公用屬性 -----
 
         /// <summary>
-        /// 資料庫連線物件
+        /// 資料庫連線物件, one for each thread: the list workers use the database beside the UI thread.
         /// </summary> 
-        private IDbConnection sqlConn;
+        [ThreadStatic]
+        private static IDbConnection sqlConn;
         private IDbConnection conn
         {
             get

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Fluid;
 using Fluid.Controls;
-using Fluid.Templates;
 using FindBookLiteLib.Themes;
 
 namespace FindBookLite.ListBoxes

@@ -13,7 +13,7 @@ namespace FindBookLite.ListBoxes
 	/// Favourite-books list; choosing an item stores it in SelectItem and raises
 	/// SelectedItemChanged.
 	/// </summary>
-	public class MyFaveBookListBox : ListBoxBase
+	public class MyFaveBookListBox : ListBoxDetailBase
 	{
 		private MyFaveBookTemplate _template;
 		private NotifyList _dataSource;

@@ -10,7 +10,7 @@ namespace FindBookLite.ListBoxes
     /// <summary>
     /// 純內容,點擊後跳至下一頁
     /// </summary>
-    public class SearchBookHistoryListBook : ListBoxBase
+    public class SearchBookHistoryListBook : ListBoxDetailBase
     {
         MyFaveBookTemplate _template;
 

@@ -6,7 +6,6 @@ using FindBookLite.Templates;
 using FindBookLiteLib.AppCode;
 using FindBookLiteLib.ValueObject;
 using FindBookLite.AppCode;
-using FindBookLiteLib.Data;
 using FindBookLite.ListBoxes;
 
 namespace FindBookLite.ListBoxes
@@ -15,7 +14,7 @@ namespace FindBookLite.ListBoxes
     /// Daily recommended list. Init fetches the list in the background; when that finishes, a
     /// second worker downloads small covers for every ISBN in it.
     /// </summary>
-    public class Today66BookListBox : ListBoxBase
+    public class Today66BookListBox : ListBoxDetailBase
     {
         Today66BookTemplate _template;
         NotifyList _dataSource;

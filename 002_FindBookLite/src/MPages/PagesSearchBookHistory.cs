@@ -5,7 +5,6 @@ using Fluid;
 using Fluid.Controls;
 using FindBookLiteLib.AppCode;
 using FindBookLiteLib.ValueObject;
-using FindBookLiteLib.Data;
 using FindBookLite.AppCode;
 using FindBookLite.ListBoxes;
 using FindBookLite.MPages;

@@ -1,5 +1,4 @@
 using System;
-using Fluid.BindingValue;
 using System.Drawing;
 using System.Windows.Forms;
 using Fluid.Controls;
