@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -20,6 +21,11 @@ namespace FindBookLite.Tests
             Form = new MainForm();
             Form.Show();
             Host = (FluidHost)Form.Controls[0];
+            FluidListBox today = (FluidListBox)Browser.pageToday66.Pages[0].Control;
+            IList empty = today.DataSource;
+            // today's list is read by a worker, and its covers by another
+            WaitFor(() => today.DataSource != empty);
+            Pump(500);
         }
 
         public BrowserClient Browser
@@ -46,28 +52,51 @@ namespace FindBookLite.Tests
             return true;
         }
 
+        public void Pump(int milliseconds)
+        {
+            WaitFor(() => false, milliseconds);
+        }
+
         /// <summary>
-        /// A press and release of the left button at (x, y) of the host.
+        /// A tap on row index of the list, scrolled to the top.
+        /// </summary>
+        public void TapRow(FluidListBox list, int index)
+        {
+            Tap(list.HostLocation.X + list.Width / 2, list.HostLocation.Y + index * list.ItemHeight + list.ItemHeight / 2);
+        }
+
+        /// <summary>
+        /// A press and release of the left button at (x, y) of the host; no message runs.
         /// </summary>
         public void Tap(int x, int y)
         {
-            Mouse("OnMouseDown", x, y);
-            Mouse("OnMouseUp", x, y);
-            Application.DoEvents();
+            Mouse("OnMouseDown", x, y, 0);
+            Mouse("OnMouseUp", x, y, 0);
         }
 
         /// <summary>
-        /// A tap in the middle of the control.
+        /// A tap on the control, dy pixels below its middle.
         /// </summary>
-        public void Tap(FluidControl control)
+        public void Tap(FluidControl control, int dy = 0)
         {
-            Tap(control.HostLocation.X + control.Width / 2, control.HostLocation.Y + control.Height / 2);
+            Tap(control.HostLocation.X + control.Width / 2, control.HostLocation.Y + control.Height / 2 + dy);
         }
 
-        private void Mouse(string method, int x, int y)
+        /// <summary>
+        /// Turns the wheel over the control to its end.
+        /// </summary>
+        public void ScrollToEnd(FluidControl control)
+        {
+            for (int i = 0; i < 50; i++)
+            {
+                Mouse("OnMouseWheel", control.HostLocation.X + 5, control.HostLocation.Y + 5, -120);
+            }
+        }
+
+        private void Mouse(string method, int x, int y, int delta)
         {
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(Host, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                .Invoke(Host, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, delta) });
         }
 
         /// <summary>
@@ -76,6 +105,45 @@ namespace FindBookLite.Tests
         public FluidPanel Top
         {
             get { return Host.Panels.Last(); }
+        }
+
+        /// <summary>
+        /// The text of the message dialog on top, or null.
+        /// </summary>
+        public string Dialog
+        {
+            get
+            {
+                MessageDialog dialog = Top as MessageDialog;
+                return dialog == null ? null : dialog.Message;
+            }
+        }
+
+        /// <summary>
+        /// Presses the dialog's OK button.
+        /// </summary>
+        public void Answer()
+        {
+            FluidPanel box = (FluidPanel)Top.Controls[0];
+            Tap(box.Controls[0]);
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The label of the small panel on top, e.g. the loading message.
+        /// </summary>
+        public string TopLabel
+        {
+            get
+            {
+                FluidLabel label = Top.Controls.FirstOrDefault() as FluidLabel;
+                return label == null ? null : label.Text;
+            }
+        }
+
+        public System.Windows.Forms.MenuItem Menu(int index)
+        {
+            return Form.Menu.MenuItems[index];
         }
 
         public void Dispose()
