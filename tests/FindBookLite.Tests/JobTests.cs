@@ -250,9 +250,9 @@ namespace FindBookLite.Tests
             {
                 using (Screen screen = new Screen())
                 {
-                    Assert.Equal(0, ((FluidListBox)screen.Browser.pageToday66.Pages[0].Control).DataSource.Count);
+                    Assert.Empty(((FluidListBox)screen.Browser.pageToday66.Pages[0].Control).DataSource);
 
-                    screen.Tap(screen.Browser.Controls.OfType<ButtonPanel>().Single().Buttons[1]);
+                    screen.Tap(Buttons(screen).Buttons[1]);
                     ISBNNumberFormPanel form = screen.Host.Panels.OfType<ISBNNumberFormPanel>().Single();
                     form.Weight = "9860000019";
                     screen.Tap(form.Controls.OfType<NumericPad>().Single().Buttons[7]);
