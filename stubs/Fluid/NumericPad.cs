@@ -139,10 +139,7 @@ namespace Fluid.Controls
             {
                 using (GraphicsPath path = new GraphicsPath())
                 {
-                    path.AddArc(r.X, r.Y, 16, 16, 180, 90);
-                    path.AddArc(r.Right - 16, r.Y, 16, 16, 270, 90);
-                    path.AddArc(r.Right - 16, r.Bottom - 16, 16, 16, 0, 90);
-                    path.AddArc(r.X, r.Bottom - 16, 16, 16, 90, 90);
+                    FluidButton.AddRounded(path, r, 16);
                     g.SetClip(path, CombineMode.Intersect);
                 }
             }
