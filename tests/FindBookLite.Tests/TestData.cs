@@ -12,24 +12,23 @@ namespace FindBookLite.Tests
     {
         public static void ClearDatabase()
         {
-            using (SQLiteConnection conn = new SQLiteConnection(Config.SqlitConn))
-            {
-                conn.Open();
-                SQLiteCommand cmd = conn.CreateCommand();
-                cmd.CommandText = "Delete from tb_today66book; Delete from tb_BookDetail; Delete from tb_BookStorePrice;"
-                    + " Delete from tb_MyFaveBook; Delete from tb_HistoryView;";
-                cmd.ExecuteNonQuery();
-            }
+            Execute("Delete from tb_today66book; Delete from tb_BookDetail; Delete from tb_BookStorePrice;"
+                + " Delete from tb_MyFaveBook; Delete from tb_HistoryView;");
         }
 
         public static long CountRows(string table)
+        {
+            return System.Convert.ToInt64(Execute("Select Count(*) from " + table));
+        }
+
+        private static object Execute(string sql)
         {
             using (SQLiteConnection conn = new SQLiteConnection(Config.SqlitConn))
             {
                 conn.Open();
                 SQLiteCommand cmd = conn.CreateCommand();
-                cmd.CommandText = "Select Count(*) from " + table;
-                return System.Convert.ToInt64(cmd.ExecuteScalar());
+                cmd.CommandText = sql;
+                return cmd.ExecuteScalar();
             }
         }
 
