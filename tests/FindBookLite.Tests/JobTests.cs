@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 using System.Threading;
 using FindBookLite.ListBoxes;
@@ -41,18 +42,47 @@ namespace FindBookLite.Tests
         }
 
         /// <summary>
-        /// Taps today's row and waits for its detail page.
+        /// Taps today's row, a book not stored yet, and waits for its detail page: the worker stores
+        /// the book and its history entry, and leaves the page to the window's thread.
         /// </summary>
         private static void OpenTodaysBook(Screen screen, int row)
         {
             PagesToday66Book pages = screen.Browser.pageToday66;
+            IList shown = ((FluidListBox)pages.Pages[1].Control).DataSource;
+            long viewed = TestData.CountRows("tb_HistoryView");
             screen.TapRow((FluidListBox)pages.Pages[0].Control, row);
+            Assert.True(Screen.WaitWithoutMessages(() => TestData.CountRows("tb_HistoryView") == viewed + 1));
+            Assert.Same(shown, ((FluidListBox)pages.Pages[1].Control).DataSource);
             Assert.True(screen.WaitFor(() => pages.SelectedIndex == 1));
+        }
+
+        /// <summary>
+        /// Taps 看更多簡介 at the end of the detail page and waits for the introduction page: the
+        /// worker stores the introduction, and leaves the page to the window's thread.
+        /// </summary>
+        private static void OpenIntroduction(Screen screen, NavigationPanel pages, string isbn)
+        {
+            FluidListBox detail = (FluidListBox)pages.Pages[1].Control;
+            IList shown = ((FluidListBox)pages.Pages[2].Control).DataSource;
+            screen.ScrollToEnd(detail);
+            screen.Tap(detail.HostLocation.X + 120, detail.Bottom + detail.HostLocation.Y - detail.Top - 15);
+            Assert.Equal("資料讀取中", screen.TopLabel);
+            Assert.True(Screen.WaitWithoutMessages(() => new FindBookDAO().getBookDetailByDB(isbn).FullIntroduction.Length > 0));
+            Assert.Same(shown, ((FluidListBox)pages.Pages[2].Control).DataSource);
+            Assert.True(screen.WaitFor(() => pages.SelectedIndex == 2));
         }
 
         [Fact]
         public void MainForm_ShowsTodaysBooksFromTheService()
         {
+            // the worker's list reaches the list box on the window's thread, which runs no message
+            // here
+            using (new MainForm())
+            {
+                Assert.True(Screen.WaitWithoutMessages(() => TestData.CountRows("tb_today66book") == 7));
+                Assert.Empty(((FluidListBox)BrowserClient.Instance.pageToday66.Pages[0].Control).DataSource);
+            }
+
             using (Screen screen = new Screen())
             {
                 FluidListBox today = (FluidListBox)screen.Browser.pageToday66.Pages[0].Control;
@@ -77,10 +107,7 @@ namespace FindBookLite.Tests
                 Assert.NotNull(new FindBookDAO().getBookDetailByDB("9789869000028"));
                 Assert.Equal(new[] { "9789869000028" }, new FindBookDAO().querySearchHistoryList().Select(b => b.ISBN));
 
-                screen.ScrollToEnd(detail);
-                screen.Tap(detail.HostLocation.X + 120, detail.Bottom + detail.HostLocation.Y - detail.Top - 15);
-                Assert.Equal("資料讀取中", screen.TopLabel);
-                Assert.True(screen.WaitFor(() => pages.SelectedIndex == 2));
+                OpenIntroduction(screen, pages, "9789869000028");
                 FluidListBox introduction = (FluidListBox)pages.Pages[2].Control;
                 Assert.StartsWith("本書以日常的小問題為例", ((KeyValueItem)introduction.DataSource[0]).ItemValue);
                 Assert.True(screen.Browser.bookDSPanel.Visible);
@@ -123,8 +150,16 @@ namespace FindBookLite.Tests
                 Assert.True(favourites.Visible);
                 Assert.Equal(new[] { "9789869000028", "9789869000011" }, ISBNs(list));
 
+                // read yesterday: the favourite's details are fetched again, and shown by the window's
+                // thread
+                TestData.Execute("Update tb_BookDetail Set CreateDateTime = '2000-01-01T00:00:00'");
+                IList shown = ((FluidListBox)favourites.Pages[1].Control).DataSource;
                 screen.TapRow(list, 0);
+                Assert.True(Screen.WaitWithoutMessages(() => (new FindBookDAO().getBookDetailByDB("9789869000028") ?? new BookDetail()).CreateDateTime.Year > 2000));
+                Assert.Same(shown, ((FluidListBox)favourites.Pages[1].Control).DataSource);
                 Assert.True(screen.WaitFor(() => favourites.SelectedIndex == 1));
+                OpenIntroduction(screen, favourites, "9789869000028");
+                screen.Tap(favourites.BackButton);
                 screen.Tap(favourites.Pages[1].Buttons[0]);
                 Assert.Equal(0, favourites.SelectedIndex);
                 Assert.Equal(new[] { "9789869000011" }, ISBNs(list));
@@ -165,7 +200,10 @@ namespace FindBookLite.Tests
 
                 screen.Tap(pad.Buttons[3]);
                 type("9860000019");
+                IList shown = ((FluidListBox)history.Pages[1].Control).DataSource;
                 screen.Tap(pad.Buttons[7]);
+                // the worker leaves the detail list to the window's thread, which runs no message here
+                Assert.False(SpinWait.SpinUntil(() => ((FluidListBox)history.Pages[1].Control).DataSource != shown, 2000));
                 Assert.True(screen.WaitFor(() => history.SelectedIndex == 1));
                 Assert.True(screen.Browser.Visible);
                 Assert.Equal("臺灣鐵道旅行", ((BookDetail)((KeyValueItem)((FluidListBox)history.Pages[1].Control).DataSource[0]).ItemValue3).BookName);
@@ -212,6 +250,7 @@ namespace FindBookLite.Tests
                     service.Start();
                 }
                 Assert.Equal("山城小記", ((BookDetail)((KeyValueItem)((FluidListBox)history.Pages[1].Control).DataSource[0]).ItemValue3).BookName);
+                OpenIntroduction(screen, history, "9789869000011");
             }
         }
 

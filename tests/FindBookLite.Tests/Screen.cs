@@ -58,6 +58,17 @@ namespace FindBookLite.Tests
         }
 
         /// <summary>
+        /// Runs no message until the condition holds, and a little longer: a worker has done its
+        /// part then, and what it leaves to the window's thread must not have happened yet.
+        /// </summary>
+        public static bool WaitWithoutMessages(Func<bool> condition)
+        {
+            bool held = SpinWait.SpinUntil(condition, 10000);
+            Thread.Sleep(300);
+            return held;
+        }
+
+        /// <summary>
         /// A tap on row index of the list, scrolled to the top.
         /// </summary>
         public void TapRow(FluidListBox list, int index)

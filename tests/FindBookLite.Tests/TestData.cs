@@ -21,7 +21,7 @@ namespace FindBookLite.Tests
             return System.Convert.ToInt64(Execute("Select Count(*) from " + table));
         }
 
-        private static object Execute(string sql)
+        public static object Execute(string sql)
         {
             using (SQLiteConnection conn = new SQLiteConnection(Config.SqlitConn))
             {

@@ -65,12 +65,11 @@ namespace FindBookLite.ListBoxes
         }
 
         /// <summary>
-        /// Swaps the bound empty list for the fetched one.
+        /// Fetches the list; the completed handler swaps the bound empty list for it.
         /// </summary>
         void mBWEventGetToday66_DoWork(object sender, DoWorkEventArgs e)
         {
             this._dataSource = ListBuilder.Instance.GetToday66List(0);
-            base.DataSource = this._dataSource;
             if (mBWEventGetToday66.CancellationPending)
             {
                 e.Cancel = true;
@@ -80,6 +79,7 @@ namespace FindBookLite.ListBoxes
         void mBWEventGetToday66_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             FunctionMessage.CloseShow();
+            base.DataSource = this._dataSource;
 
             // Covers are downloaded only when the list fetch was not cancelled. The list is
             // refreshed either way.

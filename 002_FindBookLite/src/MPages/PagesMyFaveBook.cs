@@ -5,6 +5,7 @@ using FindBookLiteLib.ValueObject;
 using FindBookLite.AppCode;
 using System.ComponentModel;
 using System.Drawing;
+using System.Windows.Forms;
 using FindBookLiteLib.AppCode;
 
 
@@ -16,8 +17,7 @@ namespace FindBookLite.MPages
     public class PagesMyFaveBook : basePages
     {
         /// <summary>
-        /// Set when a favourite is chosen; the remove button and the detail worker both read it
-        /// later.
+        /// Set when a favourite is chosen; the remove button reads it later.
         /// </summary>
         private BookDetail faveBookSelectItem = null;
 
@@ -136,7 +136,7 @@ namespace FindBookLite.MPages
                 try//為採集網頁,建立背景執行緒
                 {
                     // A failure to start the worker is shown to the user rather than thrown.
-                    mBWEventGetBookDetail.RunWorkerAsync(faveBookSelectItem.ISBN);
+                    mBWEventGetBookDetail.RunWorkerAsync(faveBookSelectItem);
                 }
                 catch (Exception ex)
                 {
@@ -200,32 +200,34 @@ namespace FindBookLite.MPages
         }
 
         /// <summary>
-        /// Runs the network fetch. It reads faveBookSelectItem when it runs, not when it was
-        /// started.
+        /// Runs the network fetch for the favourite that was chosen when it was started.
         /// </summary>
         private void mBWEventGetBookDetail_DoWork(object sender, DoWorkEventArgs e)
         {
 
-            string sISBN = (string)e.Argument;
+            BookDetail faveItem = (BookDetail)e.Argument;
 
-            BookDetail detailBook = ListBuilder.Instance.GetBookDetail(sISBN);
+            BookDetail detailBook = ListBuilder.Instance.GetBookDetail(faveItem.ISBN);
 
 
-            detailBook.ISBN = faveBookSelectItem.ISBN;
-            detailBook.ImageURL = faveBookSelectItem.ImageURL;
-            detailBook.BookName = faveBookSelectItem.BookName;
-            detailBook.Introduction = faveBookSelectItem.Introduction == "..." ? string.Empty : faveBookSelectItem.Introduction;
+            detailBook.ISBN = faveItem.ISBN;
+            detailBook.ImageURL = faveItem.ImageURL;
+            detailBook.BookName = faveItem.BookName;
+            detailBook.Introduction = faveItem.Introduction == "..." ? string.Empty : faveItem.Introduction;
 
 
             ListBuilder.Instance.CreateBookDetailToDB(detailBook);
 
-            bookDetailListBox.SetDataSource(detailBook);//設置書目詳細內容
-            bookDetailPage.Title = getBookDetailNameValue(detailBook.BookName);
+            MainForm.Instance.Invoke(new MethodInvoker(delegate
+            {
+                bookDetailListBox.SetDataSource(detailBook);//設置書目詳細內容
+                bookDetailPage.Title = getBookDetailNameValue(detailBook.BookName);
+            }));
 
             // A non-null Result is what the completion handler treats as success.
             e.Result = "OK";
 
-            if (mBWEventGetBookDetail.CancellationPending)
+            if (((BackgroundWorker)sender).CancellationPending)
             {
                 e.Cancel = true;
             }
@@ -237,16 +239,15 @@ namespace FindBookLite.MPages
 
             // Moves to the detail page only on success; any other outcome shows the network error
             // instead.
-            if (e.Result != null && e.Cancelled == false)
+            if (e.Error == null && e.Result != null && e.Cancelled == false)
             {
                 Forward();//跳到下一頁
             }
             else
             {
                 MessageDialog.Show("網路連線錯誤,請確定網路連線", "確定");
-                return;
             }
-            mBWEventGetBookDetail.Dispose();//背景執行緒取消dispose
+            ((BackgroundWorker)sender).Dispose();//背景執行緒取消dispose
             mBWEventGetBookDetail = null;
         }
 
@@ -277,10 +278,10 @@ namespace FindBookLite.MPages
             NotifyList listSource = new NotifyList();
             listSource.Add(item);
             // The introduction page always shows a single "Introduction" item.
-            bookDetailContenxtListBox.DataSource = listSource;
+            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContenxtListBox.DataSource = listSource; }));
             e.Result = detailBook;
 
-            if (mBWEventGetBookDetailFullbase.CancellationPending)
+            if (((BackgroundWorker)sender).CancellationPending)
             {
                 e.Cancel = true;
             }
@@ -290,7 +291,7 @@ namespace FindBookLite.MPages
         {
             FunctionMessage.CloseShow();
 
-            if (e.Result != null && e.Cancelled == false)
+            if (e.Error == null && e.Result != null && e.Cancelled == false)
             {
                 BookDetail detailBook = (BookDetail)e.Result;
 
@@ -312,9 +313,8 @@ namespace FindBookLite.MPages
             else
             {
                 MessageDialog.Show("網路連線錯誤,請確定網路連線", "確定");
-                return;
             }
-            mBWEventGetBookDetailFullbase.Dispose();
+            ((BackgroundWorker)sender).Dispose();
             mBWEventGetBookDetailFullbase = null;//讀取後消失
         }
 
@@ -325,9 +325,9 @@ namespace FindBookLite.MPages
         /// </summary>
         private string getBookDetailNameValue(string bookName)
         {
-            // Names of 5 or more characters are cut to their first 5 plus "...", e.g. "ABCDEFG"
-            // becomes "ABCDE..." and "ABCDE" becomes "ABCDE...". A null name throws.
-            if (bookName.Length >= 5)
+            // Names of more than 5 characters are cut to their first 5 plus "...", e.g. "ABCDEFG"
+            // becomes "ABCDE..." and "ABCDE" stays "ABCDE". A null name throws.
+            if (bookName.Length > 5)
                 return bookName.Substring(0, 5) + "...";
             else
                 return bookName;

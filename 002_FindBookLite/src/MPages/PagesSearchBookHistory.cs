@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
+using System.Windows.Forms;
 using Fluid;
 using Fluid.Controls;
 using FindBookLiteLib.AppCode;
@@ -118,7 +119,7 @@ namespace FindBookLite.MPages
 
         /// <summary>
         /// A fresh worker is created for each lookup and bound to MainForm.Instance. The completed
-        /// handler releases it only after a successful result.
+        /// handler releases the worker that ran, whatever its result.
         /// </summary>
         void InitBWEventGetBookDetail()
         {
@@ -153,7 +154,7 @@ namespace FindBookLite.MPages
                     bookDetailItem.ISBN = isbn;
                     bookDetailItem.ImageURL = string.Empty;
                     bookDetailItem.Introduction = string.Empty;
-                    this.bookDetailListBox.SetDataSource(bookDetailItem);
+                    MainForm.Instance.Invoke(new MethodInvoker(delegate { this.bookDetailListBox.SetDataSource(bookDetailItem); }));
 
                     // Storing the detail and a history entry lets a later pick from history be
                     // served by GetBookDetailByDB without a network call.
@@ -174,7 +175,7 @@ namespace FindBookLite.MPages
 
             // Cancellation is checked only after the work is done, so a cancelled run has already
             // stored the book.
-            if (mBWEventGetBookDetail.CancellationPending)
+            if (((BackgroundWorker)sender).CancellationPending)
             {
                 e.Cancel = true;
             }
@@ -188,8 +189,8 @@ namespace FindBookLite.MPages
         {
             FunctionMessage.CloseShow();
 
-            // A null result or a cancelled run is reported the same way as a network failure.
-            if (e.Result != null && !e.Cancelled)
+            // A failed, null or cancelled run is reported the same way as a network failure.
+            if (e.Error == null && e.Result != null && !e.Cancelled)
             {
                 if (e.Result.ToString() == "OK")
                 {
@@ -198,22 +199,19 @@ namespace FindBookLite.MPages
                 else if (e.Result.ToString() == "Not IsExist")
                 {
                     MessageDialog.Show("查無此書籍", "確定");
-                    return;
                 }
                 else if (e.Result.ToString() == "NotOK")
                 {
                     MessageDialog.Show("網路連線錯誤,請確定網路連線", "確定");
-                    return;
                 }
 
             }
             else
             {
                 MessageDialog.Show("網路連線錯誤,請確定網路連線", "確定");
-                return;
             }
 
-            this.mBWEventGetBookDetail.Dispose();
+            ((BackgroundWorker)sender).Dispose();
             this.mBWEventGetBookDetail = null;
         }
         #endregion BWEventGetBookDetail
@@ -243,13 +241,13 @@ namespace FindBookLite.MPages
 
             NotifyList notifyList = new NotifyList();
             notifyList.Add(keyValueItem);
-            bookDetailContenxtListBox.DataSource = notifyList;
+            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContenxtListBox.DataSource = notifyList; }));
 
             
 
             e.Result = bookDetailItem;
 
-            if (mBWEventGetBookDetailFullbase.CancellationPending)
+            if (((BackgroundWorker)sender).CancellationPending)
             {
                 e.Cancel = true;
             }
@@ -259,7 +257,7 @@ namespace FindBookLite.MPages
         {
             FunctionMessage.CloseShow();
 
-            if (e.Result != null && !e.Cancelled)
+            if (e.Error == null && e.Result != null && !e.Cancelled)
             {
                 BookDetail bi = (BookDetail)e.Result;
                 BookDetailSmallPanel myPanel = BrowserClient.Instance.bookDSPanel;
@@ -279,10 +277,9 @@ namespace FindBookLite.MPages
             else
             {
                 MessageDialog.Show("網路連線錯誤,請確定網路連線", "確定");
-                return;
             }
 
-            this.mBWEventGetBookDetailFullbase.Dispose();
+            ((BackgroundWorker)sender).Dispose();
             this.mBWEventGetBookDetailFullbase = null;
         }
         #endregion BWEventGetBookDetailFullbase

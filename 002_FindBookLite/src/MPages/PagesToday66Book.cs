@@ -65,7 +65,7 @@ namespace FindBookLite.MPages
         }
 
         /// <summary>
-        /// A new worker is made for each request and disposed after a successful run, so an earlier
+        /// A new worker is made for each request and disposed when its run ends, so an earlier
         /// worker is never reused.
         /// </summary>
         private void InitBWEventGetBookDetailFullbase()
@@ -79,7 +79,7 @@ namespace FindBookLite.MPages
         }
 
         /// <summary>
-        /// Runs off the UI thread yet assigns the list's DataSource directly here.
+        /// Runs off the UI thread, so the list's DataSource is assigned on the main form's thread.
         /// </summary>
         void mBWEventGetBookDetailFullbase_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
@@ -95,13 +95,13 @@ namespace FindBookLite.MPages
 
             oList.Add(baseIntroduction);
 
-            bookDetailContenxtListBox.DataSource = oList;
+            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContenxtListBox.DataSource = oList; }));
             
             // The book is passed through as the result so the completed handler can fill the small
             // header panel.
             e.Result = item;
 
-            if (mBWEventGetBookDetailFullbase.CancellationPending)
+            if (((System.ComponentModel.BackgroundWorker)sender).CancellationPending)
             {
                 e.Cancel = true;
             }
@@ -110,8 +110,7 @@ namespace FindBookLite.MPages
         void mBWEventGetBookDetailFullbase_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             FunctionMessage.CloseShow();
-            // A failure shows the network message and returns before Dispose, so the worker is not
-            // released on that path.
+            // A failure shows the network message; the worker that ran is released either way.
             if (e.Error == null && e.Result != null && !e.Cancelled)
             {
                 BookDetail item = (BookDetail)e.Result;
@@ -129,9 +128,8 @@ namespace FindBookLite.MPages
             else
             {
                 MessageDialog.Show("網路連線錯誤,請確定網路連線", "確定");
-                return;
             }
-            mBWEventGetBookDetailFullbase.Dispose();
+            ((System.ComponentModel.BackgroundWorker)sender).Dispose();
             mBWEventGetBookDetailFullbase = null;
         }
 
@@ -150,29 +148,32 @@ namespace FindBookLite.MPages
         {
             // Fetches online, then overwrites ISBN, image, name and introduction with the list
             // item's values, so the list is what decides those fields.
-            string sISBN = (string)e.Argument;
+            Book66Item selectItem = (Book66Item)e.Argument;
 
-            BookDetail bookDetailInfo = FindBookLite.AppCode.ListBuilder.Instance.GetBookDetail(sISBN);
+            BookDetail bookDetailInfo = FindBookLite.AppCode.ListBuilder.Instance.GetBookDetail(selectItem.ISBN);
             
-            // Reads today66SelectItem, which the UI thread can change to another book while this
-            // runs.
-            bookDetailInfo.ISBN = today66SelectItem.ISBN;
-            bookDetailInfo.ImageURL = today66SelectItem.ImageURL;
-            bookDetailInfo.BookName = today66SelectItem.BookName;
+            // The item chosen when the worker started, even if the UI thread has chosen another
+            // book since.
+            bookDetailInfo.ISBN = selectItem.ISBN;
+            bookDetailInfo.ImageURL = selectItem.ImageURL;
+            bookDetailInfo.BookName = selectItem.BookName;
             // A "..." introduction means no text, so an empty string is stored.
-            bookDetailInfo.Introduction = today66SelectItem.Introduction == "..." ? string.Empty : today66SelectItem.Introduction;
+            bookDetailInfo.Introduction = selectItem.Introduction == "..." ? string.Empty : selectItem.Introduction;
             
             // Saving to the local database lets GetBookDetailByDB return this book next time
             // without going online.
             FindBookLite.AppCode.ListBuilder.Instance.CreateBookDetailToDB(bookDetailInfo);
             FindBookLite.AppCode.ListBuilder.Instance.CreateSearchHistoryView(bookDetailInfo.ISBN);
 
-            bookDetailListBox.SetDataSource(bookDetailInfo);
-            bookDetailPage.Title = getBookDetailNameValue(bookDetailInfo.BookName);
+            MainForm.Instance.Invoke(new MethodInvoker(delegate
+            {
+                bookDetailListBox.SetDataSource(bookDetailInfo);
+                bookDetailPage.Title = getBookDetailNameValue(bookDetailInfo.BookName);
+            }));
             // Any non-null result counts as success in the completed handler.
             e.Result = "OK";
 
-            if (mBWEventGetBookDetail.CancellationPending)
+            if (((System.ComponentModel.BackgroundWorker)sender).CancellationPending)
             {
                 e.Cancel = true;
             }
@@ -187,19 +188,18 @@ namespace FindBookLite.MPages
 
             }else{
                 MessageDialog.Show("網路連線錯誤,請確定網路連線", "確定");
-                return;
             }
-            mBWEventGetBookDetail.Dispose();
+            ((System.ComponentModel.BackgroundWorker)sender).Dispose();
             mBWEventGetBookDetail = null;
         }
 
         /// <summary>
-        /// Keeps the page title short: "ABCDEFG" becomes "ABCDE...". A name of exactly five
-        /// characters still gets "..." added, and a null name throws.
+        /// Keeps the page title short: "ABCDEFG" becomes "ABCDE...". A name of five characters or
+        /// fewer stays as it is, and a null name throws.
         /// </summary>
         private string getBookDetailNameValue(string bookName)
         {
-            if (bookName.Length >= 5)
+            if (bookName.Length > 5)
                 return bookName.Substring(0, 5) + "...";
             else
                 return bookName;
@@ -268,7 +268,7 @@ namespace FindBookLite.MPages
                 try
                 {
 
-                    mBWEventGetBookDetail.RunWorkerAsync(today66SelectItem.ISBN);
+                    mBWEventGetBookDetail.RunWorkerAsync(today66SelectItem);
 
                     
                 }

@@ -51,8 +51,8 @@ namespace FindBookLite.Templates
             this.lblISBN.Font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Bold);
             this.Controls.Add(this.lblISBN);
 
-            // The "more" hint is anchored right and bottom so it follows the row's lower-right
-            // corner when the row is resized.
+            // The "more" hint is anchored top, bottom and right: it keeps its place under the text
+            // when the row grows to its item height, and follows the row's right edge.
             FluidLabel lblViewMore = new FluidLabel("", 140, 77, 100, 10);
             lblViewMore.Alignment = StringAlignment.Far;
             lblViewMore.Font = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
@@ -69,9 +69,9 @@ namespace FindBookLite.Templates
             if (item != null)
             {
                 this.lblISBN.Text = this.getItemContext(item);
-                // At exactly 240 wide the cover is forced to 48x67. Wider rows use the image's own
-                // size. Narrower rows keep whatever image the control had before.
-                if (base.Width == 240)
+                // At 240 wide or narrower the cover is forced to 48x67. Wider rows use the image's
+                // own size.
+                if (base.Width <= 240)
                 {
  
                     this.btnBookImage.Image = ImageUtil.GetISBNImageFileSmall(item.ISBN);

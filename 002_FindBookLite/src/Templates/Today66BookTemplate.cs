@@ -79,9 +79,9 @@ namespace FindBookLite.Templates
             if (item != null)
             {
                 this.lblISBN.Text = this.getItemContext(item);
-                // At exactly 240 wide the cover is forced to 48x67. Wider rows use the image's own
-                // size. Narrower rows keep the previously bound image.
-                if (base.Width == 240)
+                // At 240 wide or narrower the cover is forced to 48x67. Wider rows use the image's
+                // own size.
+                if (base.Width <= 240)
                 {
                     this.btnBookImage.Image = ImageUtil.GetISBNImageFileSmall(item.ISBN);
                     this.btnBookImage.Width = 48;
