@@ -61,6 +61,10 @@ namespace FindBookLite.Tests
 
             Assert.Equal(new[] { "4", "3", "2" }, ISBNs(dao.querySearchHistoryList()));
             Assert.Equal(3, TestData.CountRows("tb_HistoryView"));
+
+            // an entry whose book is no longer stored is left out
+            dao.InsertSearchHistory("5");
+            Assert.Equal(new[] { "4", "3" }, ISBNs(dao.querySearchHistoryList()));
         }
 
         [Fact]

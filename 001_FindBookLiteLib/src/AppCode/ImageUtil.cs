@@ -80,7 +80,7 @@ namespace FindBookLiteLib.AppCode
                 }
             }
             else 
-            { img = demoEmpty; BookImageCache.Add(ISBN, img); }
+            { img = demoEmpty; }
             return img;
         }
         /// <summary>

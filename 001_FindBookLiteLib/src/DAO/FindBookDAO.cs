@@ -283,7 +283,7 @@ namespace FindBookLiteLib.DAO
             oItemReList = queryToday66ListByDB(sToday);
             if (oItemReList.Count == 0)
             {
-                oItemReList = getToday66ListWebCall(sToday, 0);
+                oItemReList = getToday66ListWebCall(sToday, pageIndex);
             }
             
             return oItemReList;
@@ -433,6 +433,7 @@ namespace FindBookLiteLib.DAO
                     AddParameter(oCmd, "@StorePrice", listSource[i].StorePrice);
                     AddParameter(oCmd, "@CreateDateTime", strNow);
                     oCmd.ExecuteNonQuery(); 
+                    oCmd.Dispose();
                 }
                
                 #endregion               
@@ -525,6 +526,7 @@ namespace FindBookLiteLib.DAO
                 oSQLbulider.Append(" Where ISBN = @ISBN ");
 
 
+                oCmd.Dispose();
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
@@ -635,7 +637,7 @@ namespace FindBookLiteLib.DAO
             catch (Exception err)
             {
                 //處理HANDLE ERROR
-                return 1;
+                throw err;
             }
             finally
             {
@@ -771,6 +773,7 @@ namespace FindBookLiteLib.DAO
                     oSQLbulider.Append(" ,@CreateDateTime ");
                     oSQLbulider.Append(" ); ");
 
+                    oCmd.Dispose();
                     oCmd = new SQLiteCommand();
                     oCmd.Connection = conn;
                     oCmd.CommandType = CommandType.Text;
@@ -925,6 +928,7 @@ namespace FindBookLiteLib.DAO
                 oSQLbulider.Append(" ,@CreateDateTime ");
                 oSQLbulider.Append(" ); ");
 
+                oCmd.Dispose();
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
@@ -1150,6 +1154,7 @@ namespace FindBookLiteLib.DAO
                 oSQLbulider.Append(" ,@CreateDateTime ");
                 oSQLbulider.Append(" ); ");
 
+                oCmd.Dispose();
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
@@ -1227,6 +1232,10 @@ namespace FindBookLiteLib.DAO
                 while (rdrSource.Read())
                 {
                     oBookVO = queryBookDetailByDB((string)rdrSource.GetString(0));
+                    if (oBookVO == null)
+                    {
+                        continue;
+                    }
 
                     oVoListSource.Add(oBookVO);
 
@@ -1246,6 +1255,7 @@ namespace FindBookLiteLib.DAO
                     oSQLbulider.Append(" " + sBookList + " ");
                     oSQLbulider.Append(" ); ");
 
+                    oCmd.Dispose();
                     oCmd = new SQLiteCommand();
                     oCmd.Connection = conn;
                     oCmd.CommandType = CommandType.Text;
