@@ -139,7 +139,7 @@ namespace FindBookLiteLib.DAO
         /// <param name="xmlDoc"></param>
         /// <param name="xmlKey"></param>
         /// <returns></returns>
-        private string getXmlFhildvalue(XmlDocument xmlDoc, string xmlKey)
+        private string getXmlFieldValue(XmlDocument xmlDoc, string xmlKey)
         {
             if (xmlDoc.DocumentElement.SelectSingleNode(xmlKey).FirstChild == null)
             {
@@ -163,12 +163,12 @@ namespace FindBookLiteLib.DAO
                 xmlDoc.LoadXml(strResult);
                 XmlNodeList nlBooklist = xmlDoc.DocumentElement.SelectNodes("Cotent");
                 BookDetail oBookVO = new BookDetail();
-                oBookVO.Author = getXmlFhildvalue(xmlDoc, "Cotent/Author");
-                oBookVO.BookName = getXmlFhildvalue(xmlDoc, "Cotent/BookName");
-                oBookVO.ISBN = getXmlFhildvalue(xmlDoc, "Cotent/ISBN");
-                oBookVO.Price = getXmlFhildvalue(xmlDoc, "Cotent/Price");
-                oBookVO.PublicDate = getXmlFhildvalue(xmlDoc, "Cotent/PublicDate");
-                oBookVO.Publisher = getXmlFhildvalue(xmlDoc, "Cotent/Publisher");
+                oBookVO.Author = getXmlFieldValue(xmlDoc, "Cotent/Author");
+                oBookVO.BookName = getXmlFieldValue(xmlDoc, "Cotent/BookName");
+                oBookVO.ISBN = getXmlFieldValue(xmlDoc, "Cotent/ISBN");
+                oBookVO.Price = getXmlFieldValue(xmlDoc, "Cotent/Price");
+                oBookVO.PublicDate = getXmlFieldValue(xmlDoc, "Cotent/PublicDate");
+                oBookVO.Publisher = getXmlFieldValue(xmlDoc, "Cotent/Publisher");
                 oBookVO.IsExist = bool.Parse(xmlDoc.DocumentElement.SelectSingleNode("Cotent/IsExist").FirstChild.Value);
 
               
@@ -299,7 +299,7 @@ namespace FindBookLiteLib.DAO
         /// <returns></returns>
         private IList<Book66Item> queryToday66ListByDB(string pk)
         {
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd = null;
             IDataReader rdrSource = null;
 
@@ -315,15 +315,15 @@ namespace FindBookLiteLib.DAO
 
                 #region ----- 取得BOOKDETAIL DATA -----
 
-                oSQLbulider.Remove(0, oSQLbulider.Length);
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
 
-                oSQLbulider.Append(" Select BatchNumber,ImageURL,ISBN,BookName,Author,Introduction,StorePrice from tb_today66book ");
-                oSQLbulider.Append(" Where BatchNumber = @BatchNumber ");
+                oSQLBuilder.Append(" Select BatchNumber,ImageURL,ISBN,BookName,Author,Introduction,StorePrice from tb_today66book ");
+                oSQLBuilder.Append(" Where BatchNumber = @BatchNumber ");
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@BatchNumber", pk);
                 rdrSource = oCmd.ExecuteReader();
                 //若有主藏DATA 塞DATA至VOB.
@@ -371,7 +371,7 @@ namespace FindBookLiteLib.DAO
                 }
 
 
-                oSQLbulider = null;
+                oSQLBuilder = null;
              
                 #endregion
             }
@@ -384,7 +384,7 @@ namespace FindBookLiteLib.DAO
         {         
 
             #region ---- 變數宣告 ----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd=null;
             //取得年月日時 2010123114
             string sToday = System.DateTime.Now.ToString("yyyyMMddHH");
@@ -406,24 +406,24 @@ namespace FindBookLiteLib.DAO
                 {
                     string strNow = System.DateTime.Now.ToString("s");
                     //新增 列
-                    oSQLbulider.Remove(0, oSQLbulider.Length);
-                    oSQLbulider.Append(" INSERT INTO tb_today66book ");
-                    oSQLbulider.Append(" (BatchNumber,ImageURL,ISBN,BookName,Author,Introduction,StorePrice,CreateDateTime) ");
-                    oSQLbulider.Append(" VALUES ( ");
-                    oSQLbulider.Append(" @BatchNumber ");
-                    oSQLbulider.Append(" ,@ImageURL ");
-                    oSQLbulider.Append(" ,@ISBN ");
-                    oSQLbulider.Append(" ,@BookName ");
-                    oSQLbulider.Append(" ,@Author ");
-                    oSQLbulider.Append(" ,@Introduction ");
-                    oSQLbulider.Append(" ,@StorePrice ");
-                    oSQLbulider.Append(" ,@CreateDateTime ");
-                    oSQLbulider.Append(" ); ");
+                    oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                    oSQLBuilder.Append(" INSERT INTO tb_today66book ");
+                    oSQLBuilder.Append(" (BatchNumber,ImageURL,ISBN,BookName,Author,Introduction,StorePrice,CreateDateTime) ");
+                    oSQLBuilder.Append(" VALUES ( ");
+                    oSQLBuilder.Append(" @BatchNumber ");
+                    oSQLBuilder.Append(" ,@ImageURL ");
+                    oSQLBuilder.Append(" ,@ISBN ");
+                    oSQLBuilder.Append(" ,@BookName ");
+                    oSQLBuilder.Append(" ,@Author ");
+                    oSQLBuilder.Append(" ,@Introduction ");
+                    oSQLBuilder.Append(" ,@StorePrice ");
+                    oSQLBuilder.Append(" ,@CreateDateTime ");
+                    oSQLBuilder.Append(" ); ");
  
                     oCmd = new SQLiteCommand();
                     oCmd.Connection = conn;
                     oCmd.CommandType = CommandType.Text;
-                    oCmd.CommandText = oSQLbulider.ToString();
+                    oCmd.CommandText = oSQLBuilder.ToString();
                     AddParameter(oCmd, "@BatchNumber", sToday);
                     AddParameter(oCmd, "@ImageURL", listSource[i].ImageURL);
                     AddParameter(oCmd, "@ISBN", listSource[i].ISBN);
@@ -451,7 +451,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null; 
+                oSQLBuilder = null; 
                 #endregion
             }
        
@@ -462,7 +462,7 @@ namespace FindBookLiteLib.DAO
 
         private BookDetail queryBookDetailByDB(string ISBN)
         {
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd = null;
             IDataReader rdrSource = null;
 
@@ -479,19 +479,19 @@ namespace FindBookLiteLib.DAO
 
                 #region ----- 取得BOOKDETAIL DATA -----
 
-                oSQLbulider.Remove(0, oSQLbulider.Length);
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
 
-                oSQLbulider.Append(" Select ");
-                oSQLbulider.Append(" ISBN,BookName,Introduction, ");
-                oSQLbulider.Append(" Price,PublicDate,Author, ");
-                oSQLbulider.Append(" CreateDateTime,Publisher,IntroductionFull ");
-                oSQLbulider.Append("  from tb_BookDetail ");
-                oSQLbulider.Append(" Where ISBN = @ISBN ");
+                oSQLBuilder.Append(" Select ");
+                oSQLBuilder.Append(" ISBN,BookName,Introduction, ");
+                oSQLBuilder.Append(" Price,PublicDate,Author, ");
+                oSQLBuilder.Append(" CreateDateTime,Publisher,IntroductionFull ");
+                oSQLBuilder.Append("  from tb_BookDetail ");
+                oSQLBuilder.Append(" Where ISBN = @ISBN ");
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
                 rdrSource = oCmd.ExecuteReader();
                 //若有主藏DATA 塞DATA至VOB.
@@ -519,18 +519,18 @@ namespace FindBookLiteLib.DAO
                 #endregion
 
                 #region ----- 取得通路價格DATA -----
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" Select ");
-                oSQLbulider.Append(" SupplyStore,Price,TotalPrice,FreightageCost,IsCheap ");
-                oSQLbulider.Append(" from tb_BookStorePrice ");
-                oSQLbulider.Append(" Where ISBN = @ISBN ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" Select ");
+                oSQLBuilder.Append(" SupplyStore,Price,TotalPrice,FreightageCost,IsCheap ");
+                oSQLBuilder.Append(" from tb_BookStorePrice ");
+                oSQLBuilder.Append(" Where ISBN = @ISBN ");
 
 
                 oCmd.Dispose();
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
                 rdrSource = oCmd.ExecuteReader();
 
@@ -580,7 +580,7 @@ namespace FindBookLiteLib.DAO
                 }
 
 
-                oSQLbulider = null;
+                oSQLBuilder = null;
                 oStorePriceVO = null;               
                 #endregion
             }
@@ -595,7 +595,7 @@ namespace FindBookLiteLib.DAO
         {
 
             #region ----- 變數宣告 -----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd = null;
             #endregion
 
@@ -610,14 +610,14 @@ namespace FindBookLiteLib.DAO
                     this.conn.Open();
                 }
 
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" Select Count(*) from tb_BookDetail ");
-                oSQLbulider.Append(" Where ISBN = @ISBN ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" Select Count(*) from tb_BookDetail ");
+                oSQLBuilder.Append(" Where ISBN = @ISBN ");
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
               
 
@@ -647,7 +647,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null;
+                oSQLBuilder = null;
                 #endregion
             }
         }
@@ -659,7 +659,7 @@ namespace FindBookLiteLib.DAO
         private void DeleteBookDetail(string ISBN)
         {          
             #region ---- 變數宣告 ----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd=null; 
             #endregion
 
@@ -673,13 +673,13 @@ namespace FindBookLiteLib.DAO
                 }
 
                 //刪除原本列
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" Delete from  tb_BookDetail Where ISBN = @ISBN; ");
-                oSQLbulider.Append(" Delete from  tb_BookStorePrice Where ISBN = @ISBN; ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" Delete from  tb_BookDetail Where ISBN = @ISBN; ");
+                oSQLBuilder.Append(" Delete from  tb_BookStorePrice Where ISBN = @ISBN; ");
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
                 oCmd.ExecuteNonQuery();
  
@@ -699,7 +699,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null; 
+                oSQLBuilder = null; 
                 #endregion
             }
         }
@@ -710,7 +710,7 @@ namespace FindBookLiteLib.DAO
            
 
             #region ---- 變數宣告 ----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd=null; 
             #endregion
 
@@ -726,25 +726,25 @@ namespace FindBookLiteLib.DAO
                 DeleteBookDetail(oBookVO.ISBN);
                 string strNow = System.DateTime.Now.ToString("s");
                 //新增 Book detail 列
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" INSERT INTO tb_BookDetail ");
-                oSQLbulider.Append(" (ISBN,BookName,Introduction,Price,PublicDate,CreateDateTime,Author,Publisher,IntroductionFull) ");
-                oSQLbulider.Append(" VALUES ( ");
-                oSQLbulider.Append(" @ISBN ");
-                oSQLbulider.Append(" ,@BookName ");
-                oSQLbulider.Append(" ,@Introduction ");
-                oSQLbulider.Append(" ,@Price ");
-                oSQLbulider.Append(" ,@PublicDate ");
-                oSQLbulider.Append(" ,@CreateDateTime ");
-                oSQLbulider.Append(" ,@Author ");
-                oSQLbulider.Append(" ,@Publisher ");
-                oSQLbulider.Append(" ,@IntroductionFull ");
-                oSQLbulider.Append(" ); ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" INSERT INTO tb_BookDetail ");
+                oSQLBuilder.Append(" (ISBN,BookName,Introduction,Price,PublicDate,CreateDateTime,Author,Publisher,IntroductionFull) ");
+                oSQLBuilder.Append(" VALUES ( ");
+                oSQLBuilder.Append(" @ISBN ");
+                oSQLBuilder.Append(" ,@BookName ");
+                oSQLBuilder.Append(" ,@Introduction ");
+                oSQLBuilder.Append(" ,@Price ");
+                oSQLBuilder.Append(" ,@PublicDate ");
+                oSQLBuilder.Append(" ,@CreateDateTime ");
+                oSQLBuilder.Append(" ,@Author ");
+                oSQLBuilder.Append(" ,@Publisher ");
+                oSQLBuilder.Append(" ,@IntroductionFull ");
+                oSQLBuilder.Append(" ); ");
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", oBookVO.ISBN);
                 AddParameter(oCmd, "@BookName", oBookVO.BookName);
                 AddParameter(oCmd, "@Introduction", oBookVO.Introduction);
@@ -760,24 +760,24 @@ namespace FindBookLiteLib.DAO
                 for (int i = 0; i < oBookVO.SupplyStoreList.Count; i++)
                 {
                     //新增 列
-                    oSQLbulider.Remove(0, oSQLbulider.Length);
-                    oSQLbulider.Append(" INSERT INTO tb_BookStorePrice ");
-                    oSQLbulider.Append(" (ISBN,SupplyStore,Price,TotalPrice,FreightageCost,IsCheap,CreateDateTime) ");
-                    oSQLbulider.Append(" VALUES ( ");
-                    oSQLbulider.Append(" @ISBN ");
-                    oSQLbulider.Append(" ,@SupplyStore ");
-                    oSQLbulider.Append(" ,@Price ");
-                    oSQLbulider.Append(" ,@TotalPrice ");
-                    oSQLbulider.Append(" ,@FreightageCost ");
-                    oSQLbulider.Append(" ,@IsCheap ");
-                    oSQLbulider.Append(" ,@CreateDateTime ");
-                    oSQLbulider.Append(" ); ");
+                    oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                    oSQLBuilder.Append(" INSERT INTO tb_BookStorePrice ");
+                    oSQLBuilder.Append(" (ISBN,SupplyStore,Price,TotalPrice,FreightageCost,IsCheap,CreateDateTime) ");
+                    oSQLBuilder.Append(" VALUES ( ");
+                    oSQLBuilder.Append(" @ISBN ");
+                    oSQLBuilder.Append(" ,@SupplyStore ");
+                    oSQLBuilder.Append(" ,@Price ");
+                    oSQLBuilder.Append(" ,@TotalPrice ");
+                    oSQLBuilder.Append(" ,@FreightageCost ");
+                    oSQLBuilder.Append(" ,@IsCheap ");
+                    oSQLBuilder.Append(" ,@CreateDateTime ");
+                    oSQLBuilder.Append(" ); ");
 
                     oCmd.Dispose();
                     oCmd = new SQLiteCommand();
                     oCmd.Connection = conn;
                     oCmd.CommandType = CommandType.Text;
-                    oCmd.CommandText = oSQLbulider.ToString();
+                    oCmd.CommandText = oSQLBuilder.ToString();
                     AddParameter(oCmd, "@ISBN", oBookVO.ISBN);
                     AddParameter(oCmd, "@SupplyStore", oBookVO.SupplyStoreList[i].SupplyStore);
                     AddParameter(oCmd, "@Price", oBookVO.SupplyStoreList[i].Price);
@@ -808,7 +808,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null; 
+                oSQLBuilder = null; 
                 #endregion
             }
         }
@@ -823,7 +823,7 @@ namespace FindBookLiteLib.DAO
         {
 
             #region ---- 變數宣告 ----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd = null;
             #endregion
 
@@ -837,16 +837,16 @@ namespace FindBookLiteLib.DAO
                 }
  
                 string strNow = System.DateTime.Now.ToString("s");
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" Update tb_BookDetail ");
-                oSQLbulider.Append(" Set IntroductionFull = @IntroductionFull ");
-                oSQLbulider.Append(" Where ISBN = @ISBN ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" Update tb_BookDetail ");
+                oSQLBuilder.Append(" Set IntroductionFull = @IntroductionFull ");
+                oSQLBuilder.Append(" Where ISBN = @ISBN ");
 
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@IntroductionFull", fullIntroduction);
                 AddParameter(oCmd, "@ISBN", ISBN);
                 oCmd.ExecuteNonQuery(); 
@@ -870,7 +870,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null;
+                oSQLBuilder = null;
                 #endregion
             }
         }
@@ -888,7 +888,7 @@ namespace FindBookLiteLib.DAO
            
 
             #region ---- 變數宣告 ----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd=null; 
             #endregion
 
@@ -901,13 +901,13 @@ namespace FindBookLiteLib.DAO
                     this.conn.Open();                     
                 }
 
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" Select Count(*) from tb_MyFaveBook Where ISBN = @ISBN ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" Select Count(*) from tb_MyFaveBook Where ISBN = @ISBN ");
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
 
 
@@ -920,19 +920,19 @@ namespace FindBookLiteLib.DAO
                 
                 string strNow = System.DateTime.Now.ToString("s");
                 //新增 列
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" INSERT INTO tb_MyFaveBook ");
-                oSQLbulider.Append(" (ISBN,CreateDateTime) ");
-                oSQLbulider.Append(" VALUES ( ");
-                oSQLbulider.Append(" @ISBN ");
-                oSQLbulider.Append(" ,@CreateDateTime ");
-                oSQLbulider.Append(" ); ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" INSERT INTO tb_MyFaveBook ");
+                oSQLBuilder.Append(" (ISBN,CreateDateTime) ");
+                oSQLBuilder.Append(" VALUES ( ");
+                oSQLBuilder.Append(" @ISBN ");
+                oSQLBuilder.Append(" ,@CreateDateTime ");
+                oSQLBuilder.Append(" ); ");
 
                 oCmd.Dispose();
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
                 AddParameter(oCmd, "@CreateDateTime", strNow);
                 oCmd.ExecuteNonQuery();
@@ -958,7 +958,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null; 
+                oSQLBuilder = null; 
                 #endregion
             }
         }
@@ -972,7 +972,7 @@ namespace FindBookLiteLib.DAO
          
 
             #region ---- 變數宣告 ----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd=null; 
             #endregion
 
@@ -987,14 +987,14 @@ namespace FindBookLiteLib.DAO
 
                 string strNow = System.DateTime.Now.ToString("s");
                 //刪除原本列
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" Delete from  tb_MyFaveBook Where ISBN = @ISBN ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" Delete from  tb_MyFaveBook Where ISBN = @ISBN ");
 
                 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
                 oCmd.ExecuteNonQuery(); 
 
@@ -1017,7 +1017,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null; 
+                oSQLBuilder = null; 
                 #endregion
             }
         }
@@ -1032,7 +1032,7 @@ namespace FindBookLiteLib.DAO
         {
 
             #region ----- 變數宣告 -----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd = null;
             IDataReader rdrSource = null;
 
@@ -1051,15 +1051,15 @@ namespace FindBookLiteLib.DAO
                     this.conn.Open();
                 }
 
-                oSQLbulider.Remove(0, oSQLbulider.Length);
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
 
-                oSQLbulider.Append(" Select ISBN from tb_MyFaveBook Order By CreateDateTime Desc");               
+                oSQLBuilder.Append(" Select ISBN from tb_MyFaveBook Order By CreateDateTime Desc");               
 
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 rdrSource = oCmd.ExecuteReader();
 
 
@@ -1098,7 +1098,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null; 
+                oSQLBuilder = null; 
                 #endregion
             }
         }
@@ -1114,7 +1114,7 @@ namespace FindBookLiteLib.DAO
             
 
             #region ---- 變數宣告 ----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd=null; 
             #endregion
 
@@ -1127,13 +1127,13 @@ namespace FindBookLiteLib.DAO
                     this.conn.Open();                     
                 }
 
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" Select Count(*) from tb_HistoryView Where ISBN = @ISBN ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" Select Count(*) from tb_HistoryView Where ISBN = @ISBN ");
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
 
 
@@ -1146,19 +1146,19 @@ namespace FindBookLiteLib.DAO
 
                 string strNow = System.DateTime.Now.ToString("s");
                 //新增 列
-                oSQLbulider.Remove(0, oSQLbulider.Length);
-                oSQLbulider.Append(" INSERT INTO tb_HistoryView ");
-                oSQLbulider.Append(" (ISBN,CreateDateTime) ");
-                oSQLbulider.Append(" VALUES ( ");
-                oSQLbulider.Append(" @ISBN ");
-                oSQLbulider.Append(" ,@CreateDateTime ");
-                oSQLbulider.Append(" ); ");
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                oSQLBuilder.Append(" INSERT INTO tb_HistoryView ");
+                oSQLBuilder.Append(" (ISBN,CreateDateTime) ");
+                oSQLBuilder.Append(" VALUES ( ");
+                oSQLBuilder.Append(" @ISBN ");
+                oSQLBuilder.Append(" ,@CreateDateTime ");
+                oSQLBuilder.Append(" ); ");
 
                 oCmd.Dispose();
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 AddParameter(oCmd, "@ISBN", ISBN);
                 AddParameter(oCmd, "@CreateDateTime", strNow);
                 oCmd.ExecuteNonQuery();
@@ -1184,7 +1184,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null; 
+                oSQLBuilder = null; 
                 #endregion
             }
         }
@@ -1194,7 +1194,7 @@ namespace FindBookLiteLib.DAO
         {
 
             #region ----- 變數宣告 -----
-            StringBuilder oSQLbulider = new StringBuilder();
+            StringBuilder oSQLBuilder = new StringBuilder();
             IDbCommand oCmd = null;
             IDataReader rdrSource = null;
 
@@ -1216,15 +1216,15 @@ namespace FindBookLiteLib.DAO
                     this.conn.Open();
                 }
 
-                oSQLbulider.Remove(0, oSQLbulider.Length);
+                oSQLBuilder.Remove(0, oSQLBuilder.Length);
 
-                oSQLbulider.Append(" Select ISBN from tb_HistoryView Order By CreateDateTime Desc ");
-                oSQLbulider.Append(" limit " + sLimitCount + " ");
+                oSQLBuilder.Append(" Select ISBN from tb_HistoryView Order By CreateDateTime Desc ");
+                oSQLBuilder.Append(" limit " + sLimitCount + " ");
 
                 oCmd = new SQLiteCommand();
                 oCmd.Connection = conn;
                 oCmd.CommandType = CommandType.Text;
-                oCmd.CommandText = oSQLbulider.ToString();
+                oCmd.CommandText = oSQLBuilder.ToString();
                 rdrSource = oCmd.ExecuteReader();
 
 
@@ -1249,17 +1249,17 @@ namespace FindBookLiteLib.DAO
                 {
                     sBookList = sBookList.Substring(0, sBookList.Length - 1);
 
-                    oSQLbulider.Remove(0, oSQLbulider.Length);
-                    oSQLbulider.Append(" Delete from tb_HistoryView  ");
-                    oSQLbulider.Append(" Where ISBN not in ( ");
-                    oSQLbulider.Append(" " + sBookList + " ");
-                    oSQLbulider.Append(" ); ");
+                    oSQLBuilder.Remove(0, oSQLBuilder.Length);
+                    oSQLBuilder.Append(" Delete from tb_HistoryView  ");
+                    oSQLBuilder.Append(" Where ISBN not in ( ");
+                    oSQLBuilder.Append(" " + sBookList + " ");
+                    oSQLBuilder.Append(" ); ");
 
                     oCmd.Dispose();
                     oCmd = new SQLiteCommand();
                     oCmd.Connection = conn;
                     oCmd.CommandType = CommandType.Text;
-                    oCmd.CommandText = oSQLbulider.ToString();
+                    oCmd.CommandText = oSQLBuilder.ToString();
                     for (int i = 0; i < oHistoryISBNList.Count; i++)
                     {
                         AddParameter(oCmd, "@History" + i, oHistoryISBNList[i]);
@@ -1293,7 +1293,7 @@ namespace FindBookLiteLib.DAO
                     oCmd.Dispose();
                     oCmd = null;
                 }
-                oSQLbulider = null; 
+                oSQLBuilder = null; 
                 #endregion
             }
         }
