@@ -47,18 +47,18 @@ namespace FindBookLite
         /// </summary>
         public BookDetailSmallPanel bookDSPanel;//左上角的書籍縮圖(共用)
 
-        private static BrowserClient k;
+        private static BrowserClient instance;
 
         // 設置dm
         public static BrowserClient Instance
         {
             get
             {
-                return k;
+                return instance;
             }
             private set
             {
-                k = value;
+                instance = value;
             }
         }
 
@@ -162,7 +162,7 @@ namespace FindBookLite
         /// <summary>
         /// 隱藏所有頁面,並設置主視窗顯示
         /// </summary>
-        public void InitDisplyPage()
+        public void InitDisplayPage()
         {
             // Hides all three pages; each caller then shows the one it wants.
             BrowserClient.Instance.Visible = true;//主視窗設置為true
@@ -188,7 +188,7 @@ namespace FindBookLite
                 // "B" always reloads and reopens the ISBN input, even when its page is already
                 // shown. "C" and "D" do nothing if their page is already visible.
                 case "B":
-                    InitDisplyPage();
+                    InitDisplayPage();
                     pageSearchHistoryBook.Visible = true;//點擊後好書查詢頁面為true
                     pageSearchHistoryBook.DataBind();//查詢最近的搜尋記錄
                     pageSearchHistoryBook.ShowISBNInputForm();//顯示isbn搜尋
@@ -196,7 +196,7 @@ namespace FindBookLite
                 case "C":
                     if (pageMyFave.Visible == false)
                     {
-                        InitDisplyPage();
+                        InitDisplayPage();
                         pageMyFave.DataBind();
                         pageMyFave.Visible = true;//點擊後我的收藏頁面設置為true
                     }
@@ -204,7 +204,7 @@ namespace FindBookLite
                 case "D":
                     if (pageToday66.Visible == false)
                     {
-                        InitDisplyPage();
+                        InitDisplayPage();
                         pageToday66.DataBind();
                         pageToday66.Visible = true;//點擊後為今日66本書頁面為true
                     }
@@ -225,7 +225,7 @@ namespace FindBookLite
             BrowserClient.Instance.bookDSPanel.Visible = false;//小圖訊面板設置為false
 
             //設置成沒有選取的情況
-            InitDisplyPage();
+            InitDisplayPage();
             pageSearchHistoryBook.Visible = true;//好書查詢頁面為true
             pageSearchHistoryBook.DataBind();//查詢最近搜尋紀錄
         }

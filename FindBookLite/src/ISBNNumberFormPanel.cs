@@ -18,8 +18,8 @@ namespace FindBookLite
 	public class ISBNNumberFormPanel : FluidPanel
 	{
 		private NumericPad numPad;
-		private FluidTextBox weightTextBox;
-		private FluidLabel weightLabel;
+		private FluidTextBox isbnTextBox;
+		private FluidLabel isbnLabel;
 		
 		private FluidTextBox selectedTextBox;
 		
@@ -64,24 +64,24 @@ namespace FindBookLite
 			string text =  "請輸入 ISBN 碼";
 			int offset = 5;
 			
-			// Passing the label by ref makes AddTextLabel assign weightLabel as well as returning
+			// Passing the label by ref makes AddTextLabel assign isbnLabel as well as returning
 			// the box.
-			weightTextBox = AddTextLabel(text, offset, ref this.weightLabel, true);
-			weightTextBox.TextChanged += new EventHandler(textbox_TextChanged);
+			isbnTextBox = AddTextLabel(text, offset, ref this.isbnLabel, true);
+			isbnTextBox.TextChanged += new EventHandler(textbox_TextChanged);
 			
-			weightTextBox.Top += 4;
+			isbnTextBox.Top += 4;
 			
-			// SelectedTextBox starts as the same control as weightTextBox, so Weight reads what
+			// SelectedTextBox starts as the same control as isbnTextBox, so ISBN reads what
 			// the pad writes until a caller sets another box.
-			selectedTextBox = weightTextBox;
+			selectedTextBox = isbnTextBox;
 			
-			this.Controls.Add(weightTextBox);
+			this.Controls.Add(isbnTextBox);
 			
 		}
 		
 		private void textbox_TextChanged(object sender, EventArgs e)
 		{
-			string _weight = ((FluidLabel) weightTextBox).Text;
+			string _weight = ((FluidLabel) isbnTextBox).Text;
 			string _numpadText = this.numPad.Text;
 			string _inputValue = String.Empty;
 			
@@ -108,18 +108,18 @@ namespace FindBookLite
 			{
 				((FluidLabel) selectedTextBox).Text = text;
 				// The caret goes after the last character, but its length comes from
-				// weightTextBox, which only equals the selected box while both are the same
+				// isbnTextBox, which only equals the selected box while both are the same
 				// control.
-				selectedTextBox.Select(this.Weight.Length, 0);
+				selectedTextBox.Select(this.ISBN.Length, 0);
 			}
 		}
 		
-		public string Weight
+		public string ISBN
 		{
-			get { return ((FluidLabel) weightTextBox).Text; }
+			get { return ((FluidLabel) isbnTextBox).Text; }
 			set 
 			{ 
-				((FluidLabel) weightTextBox).Text = value;
+				((FluidLabel) isbnTextBox).Text = value;
 				((FluidLabel) SelectedTextBox).Text = value;
 				// Setting the pad text last raises numPad_TextChanged, which finds the box already
 				// equal and does nothing more.
@@ -169,11 +169,11 @@ namespace FindBookLite
 			// messages.
 			if (this.Enter != null)
 			{
-				if (Weight != "")
+				if (ISBN != "")
 				{
 					// Any non-empty text shorter than 10 characters is refused, so "97801" shows a
 					// message and Enter is not raised.
-					if (Weight.Length < 10)
+					if (ISBN.Length < 10)
 					{
 						MessageDialog.Show("請輸入完整的 ISBN 碼", "確定");
 						return;
@@ -236,7 +236,7 @@ namespace FindBookLite
 			}
 		}
 		
-		private void LayoutHorizontal(int h0)
+		private void LayoutHorizontal(int height)
 		{
 			// This method can run before InitControl has added the controls.
 			if (this.Controls.Count == 0)
@@ -244,55 +244,55 @@ namespace FindBookLite
 				return;
 			}
 			
-			foreach (FluidControl control1 in this.Controls)
+			foreach (FluidControl control in this.Controls)
 			{
-				if (control1.Anchor != AnchorStyles.None)
+				if (control.Anchor != AnchorStyles.None)
 				{
 					// Every anchored control (label and text box) is fixed at 170 scaled pixels
 					// wide in landscape.
-					control1.Width = ScaleX(170);
+					control.Width = ScaleX(170);
 				}
 			}
 			
 			// The pad starts 6 scaled pixels right of the text box and overhangs the top and
 			// bottom by 2 pixels each.
-			int l0 = weightTextBox.Right + ScaleX(6);
-			numPad.Bounds = new Rectangle(l0, -2, Width - l0 + 1, h0 + 4);
+			int padLeft = isbnTextBox.Right + ScaleX(6);
+			numPad.Bounds = new Rectangle(padLeft, -2, Width - padLeft + 1, height + 4);
 		}
 		
-		private void LayoutVertical(int w0)
+		private void LayoutVertical(int width)
 		{
 			if (this.Controls.Count == 0)
 			{
 				return;
 			}
 			
-			foreach (FluidControl control1 in this.Controls)
+			foreach (FluidControl control in this.Controls)
 			{
-				if (control1.Anchor != AnchorStyles.None)
+				if (control.Anchor != AnchorStyles.None)
 				{
-					control1.Width = w0 - ScaleX(20);
+					control.Width = width - ScaleX(20);
 				}
 			}
 			
-			int t0 = weightTextBox.Bottom + ScaleY(6);
+			int padTop = isbnTextBox.Bottom + ScaleY(6);
 			// The pad is capped at four button rows, e.g. 4 × 50 = 200 pixels, and is pinned to
 			// the bottom edge.
-			int h = numPad.ButtonHeight * 4;
-			int p = -1;
-			int h1 = Height - t0 - p;
-			if (h < h1)
+			int maxPadHeight = numPad.ButtonHeight * 4;
+			int inset = -1;
+			int padHeight = Height - padTop - inset;
+			if (maxPadHeight < padHeight)
 			{
-				h1 = h;
-				t0 = Height - h1 - p;
+				padHeight = maxPadHeight;
+				padTop = Height - padHeight - inset;
 			}
 			else
 			{
-				t0 = Height - h1 - p;
+				padTop = Height - padHeight - inset;
 			}
 			
-			// p is -1, so the pad reaches one pixel beyond each side edge.
-			numPad.Bounds = new Rectangle(p, t0, Width - p - p, h1 + 1);
+			// inset is -1, so the pad reaches one pixel beyond each side edge.
+			numPad.Bounds = new Rectangle(inset, padTop, Width - inset - inset, padHeight + 1);
 		}
 	}
 }

@@ -45,7 +45,7 @@ namespace FindBookLite
         private static Image _check24 = null;
         private static Image _itemCheck16 = null;
         private static Image _itemChecked16 = null;
-        private static Image _serch24 = null;
+        private static Image _search24 = null;
         private static Image _minus = null;
         private static Image _funBtn01 = null;
         private static Image _funBtn02 = null;

@@ -186,9 +186,9 @@ namespace FindBookLite.Tests
                     }
                 };
                 type("98601");
-                Assert.Equal("98601", form.Weight);
+                Assert.Equal("98601", form.ISBN);
                 screen.Tap(pad.Buttons[3]);
-                Assert.Equal(string.Empty, form.Weight);
+                Assert.Equal(string.Empty, form.ISBN);
 
                 screen.Tap(pad.Buttons[7]);
                 Assert.Equal("您尚未輸入 ISBN 碼", screen.Dialog);
@@ -293,7 +293,7 @@ namespace FindBookLite.Tests
 
                     screen.Tap(Buttons(screen).Buttons[1]);
                     ISBNNumberFormPanel form = screen.Host.Panels.OfType<ISBNNumberFormPanel>().Single();
-                    form.Weight = "9860000019";
+                    form.ISBN = "9860000019";
                     screen.Tap(form.Controls.OfType<NumericPad>().Single().Buttons[7]);
                     Assert.True(screen.WaitFor(() => screen.Dialog != null));
                     Assert.Equal("網路連線錯誤,請確定網路連線", screen.Dialog);

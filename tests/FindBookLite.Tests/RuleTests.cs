@@ -75,9 +75,9 @@ namespace FindBookLite.Tests
         [Fact]
         public void OffSetString_CutsAfterTheMaximum_AndBreaksEveryRow()
         {
-            Assert.Equal("abc\nd..\n", StringUtil.offSetStirng("abcdefg", 3, 4));
-            Assert.Equal("abcde", StringUtil.offSetStirng("abcde", 0, 4));
-            Assert.Equal("abc\ndef\n", StringUtil.offSetStirng("abcdef", 3, 0));
+            Assert.Equal("abc\nd..\n", StringUtil.offSetString("abcdefg", 3, 4));
+            Assert.Equal("abcde", StringUtil.offSetString("abcde", 0, 4));
+            Assert.Equal("abc\ndef\n", StringUtil.offSetString("abcdef", 3, 0));
         }
 
         [Fact]

@@ -154,7 +154,7 @@ namespace FindBookLite.ListBoxes
 
         #endregion BWEventImgURL
 
-        #region DataSoruce
+        #region DataSource
 
         private NotifyList DataSource
         {
@@ -177,7 +177,7 @@ namespace FindBookLite.ListBoxes
             base.DataSource = _dataSource;
             this.SelectedItemIndex = -1;
         }
-        #endregion DataSoruce
+        #endregion DataSource
 
         #region Event
 

@@ -28,7 +28,7 @@ namespace FindBookLite.MPages
         private BookDetail bookDetailSelectItem = null;
         private PageControl bookDetailPage;//內頁,書目詳細編號
         private BookDetailListBox bookDetailListBox;
-        private BookContentInfoListBox bookDetailContenxtListBox;//書籍簡介
+        private BookContentInfoListBox bookDetailContextListBox;//書籍簡介
         private PageControl bookDetailContextPage;
 
         private BackgroundWorker mBWEventGetBookDetail;
@@ -59,7 +59,7 @@ namespace FindBookLite.MPages
             faveListBox = faveBookPage.Control as MyFaveBookListBox;
 
             bookDetailListBox = bookDetailPage.Control as BookDetailListBox;
-            bookDetailContenxtListBox = bookDetailContextPage.Control as BookContentInfoListBox;
+            bookDetailContextListBox = bookDetailContextPage.Control as BookContentInfoListBox;
 
             faveListBox.SelectedItemChanged += new EventHandler(faveListBox_SelectedItemChanged);//我的收藏列表點擊事件 
 
@@ -278,7 +278,7 @@ namespace FindBookLite.MPages
             NotifyList listSource = new NotifyList();
             listSource.Add(item);
             // The introduction page always shows a single "Introduction" item.
-            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContenxtListBox.DataSource = listSource; }));
+            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContextListBox.DataSource = listSource; }));
             e.Result = detailBook;
 
             if (((BackgroundWorker)sender).CancellationPending)

@@ -21,11 +21,11 @@ namespace FindBookLite.MPages
     {
         BookDetail historySelectItem;
         private PageControl historyPage;
-        private SearchBookHistoryListBook historyListBox;
+        private SearchBookHistoryListBox historyListBox;
         BookDetail bookDetailSelectItem;
         private PageControl bookDetailPage;
         private BookDetailListBox bookDetailListBox;
-        private BookContentInfoListBox bookDetailContenxtListBox;
+        private BookContentInfoListBox bookDetailContextListBox;
         private PageControl bookDetailContextPage; 
         private BackgroundWorker mBWEventGetBookDetail;
         private BackgroundWorker mBWEventGetBookDetailFullbase;
@@ -37,7 +37,7 @@ namespace FindBookLite.MPages
             
             #region Start
             this.historyPage = new PageControl("查詢記錄");
-            this.historyPage.Control = new SearchBookHistoryListBook();
+            this.historyPage.Control = new SearchBookHistoryListBox();
         
             this.bookDetailPage = new PageControl("書籍詳細資料");
             this.bookDetailPage.Control = new BookDetailListBox();
@@ -45,9 +45,9 @@ namespace FindBookLite.MPages
             this.bookDetailContextPage = new PageControl("書籍簡介");
             this.bookDetailContextPage.Control = new BookContentInfoListBox();
 
-            this.historyListBox = this.historyPage.Control as SearchBookHistoryListBook;
+            this.historyListBox = this.historyPage.Control as SearchBookHistoryListBox;
             this.bookDetailListBox = this.bookDetailPage.Control as BookDetailListBox;
-            this.bookDetailContenxtListBox = this.bookDetailContextPage.Control as BookContentInfoListBox;
+            this.bookDetailContextListBox = this.bookDetailContextPage.Control as BookContentInfoListBox;
 
             this.historyListBox.SelectedItemChanged += new EventHandler(historyListBox_SelectedItemChanged);
             this.bookDetailListBox.SelectedItemChanged += new EventHandler(bookDetailListBox_SelectedItemChanged);
@@ -241,7 +241,7 @@ namespace FindBookLite.MPages
 
             NotifyList notifyList = new NotifyList();
             notifyList.Add(keyValueItem);
-            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContenxtListBox.DataSource = notifyList; }));
+            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContextListBox.DataSource = notifyList; }));
 
             
 
@@ -291,7 +291,7 @@ namespace FindBookLite.MPages
         void inputForm_Enter(object sender, EventArgs e)
         {
             FunctionMessage.CloseShow();
-            string _isbn = inputForm.Weight;
+            string _isbn = inputForm.ISBN;
 
             if (_isbn.Length < 10)
             {

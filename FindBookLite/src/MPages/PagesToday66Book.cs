@@ -19,7 +19,7 @@ namespace FindBookLite.MPages
         private BookDetail bookDetailSelectItem;
         private PageControl bookDetailPage;
         private BookDetailListBox bookDetailListBox;
-        private BookContentInfoListBox bookDetailContenxtListBox;
+        private BookContentInfoListBox bookDetailContextListBox;
         private PageControl bookDetailContextPage;
 
         private System.ComponentModel.BackgroundWorker mBWEventGetBookDetail;
@@ -45,7 +45,7 @@ namespace FindBookLite.MPages
 
             today66ListBox = today66Page.Control as Today66BookListBox;
             bookDetailListBox = bookDetailPage.Control as BookDetailListBox;
-            bookDetailContenxtListBox = bookDetailContextPage.Control as BookContentInfoListBox;
+            bookDetailContextListBox = bookDetailContextPage.Control as BookContentInfoListBox;
 
             today66ListBox.SelectedItemChanged += new EventHandler(today66ListBox_SelectedIndexChanged);
             bookDetailListBox.SelectedItemChanged += new EventHandler(bookDetailListBox_SelectedItemChanged);
@@ -95,7 +95,7 @@ namespace FindBookLite.MPages
 
             oList.Add(baseIntroduction);
 
-            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContenxtListBox.DataSource = oList; }));
+            MainForm.Instance.Invoke(new MethodInvoker(delegate { bookDetailContextListBox.DataSource = oList; }));
             
             // The book is passed through as the result so the completed handler can fill the small
             // header panel.

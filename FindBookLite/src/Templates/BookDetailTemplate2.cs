@@ -18,7 +18,7 @@ namespace FindBookLite.Templates
         FluidButton imgBookImage;
         FluidButton btnBookImage;
         FluidButton btnCrownImage;
-        FluidLabel lblBooName, lblPublisher, lblPublicDate, lblAuthor, lblContent;
+        FluidLabel lblBookName, lblPublisher, lblPublicDate, lblAuthor, lblContent;
         FluidButton btnLook;
         FluidLabel lblLookInfo;
 
@@ -45,7 +45,7 @@ namespace FindBookLite.Templates
             // The three groups are created overlapping at the top of the row; OnBindValue shows
             // only one group per item, so the overlap is never visible together.
             CreateBookBaseInfoTemplate();
-            CreateHandTitleTemplate();
+            CreateHeadTitleTemplate();
             CreateStorePriceTemplate();
 
             // Created after the groups so it is added last and sits above them in the control
@@ -140,7 +140,7 @@ namespace FindBookLite.Templates
         /// Column header for the store and total-price rows; its position is reset in OnBindValue
         /// so that it sits under the author line.
         /// </summary>
-        void CreateHandTitleTemplate() 
+        void CreateHeadTitleTemplate() 
         {
             lblTitleBG = new FluidLabel("  網路書店            總價(NT)", 0, 0, 300, 20);
             lblTitleBG.ForeColor = Color.White;
@@ -171,10 +171,10 @@ namespace FindBookLite.Templates
             lblPublicDate.Font = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
             this.Controls.Add(lblPublicDate);
 
-            lblBooName = new FluidLabel("書名", 70, 40, 200, 16);
-            lblBooName.ForeColor = Color.Black;
-            lblBooName.Font = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
-            this.Controls.Add(lblBooName);
+            lblBookName = new FluidLabel("書名", 70, 40, 200, 16);
+            lblBookName.ForeColor = Color.Black;
+            lblBookName.Font = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
+            this.Controls.Add(lblBookName);
 
             // The handler is empty, so clicking either the icon or its caption does nothing yet;
             // both stay hidden because InitBookBaseInfoTemplateControl never shows them.
@@ -210,7 +210,7 @@ namespace FindBookLite.Templates
             lblAuthor.Visible = false;
             btnLook.Visible = false;
             lblLookInfo.Visible = false;
-            lblBooName.Visible = false;
+            lblBookName.Visible = false;
             lblItem.Visible = false;
 
             lblStoreName.Visible = false;
@@ -237,7 +237,7 @@ namespace FindBookLite.Templates
             lblPublisher.Visible = true;
             lblPublicDate.Visible = true;
             lblAuthor.Visible = true;
-            lblBooName.Visible = true;
+            lblBookName.Visible = true;
         }
 
         void InitStorePriceTemplateControl()
@@ -284,15 +284,15 @@ namespace FindBookLite.Templates
                     // the row blank.
                     BookDetail item = (BookDetail)bodyValue.ItemValue3;
 
-                    // Author and title are shortened with StringUtil.offSetStirng before display
+                    // Author and title are shortened with StringUtil.offSetString before display
                     // so they fit the fixed-width labels.
-                    lblAuthor.Text = FindBookLiteLib.AppCode.StringUtil.offSetStirng(item.Author, 25, 18);
+                    lblAuthor.Text = FindBookLiteLib.AppCode.StringUtil.offSetString(item.Author, 25, 18);
                     lblPublicDate.Text = item.PublicDate;
                     lblPublisher.Text = item.Publisher;
 
                     btnBookImage.Image = FindBookLiteLib.AppCode.ImageUtil.GetISBNImageFileSmall(item.ISBN);
 
-                    lblBooName.Text = "書名:" + FindBookLiteLib.AppCode.StringUtil.offSetStirng(item.BookName, 10, 10);
+                    lblBookName.Text = "書名:" + FindBookLiteLib.AppCode.StringUtil.offSetString(item.BookName, 10, 10);
 
                     
 
@@ -390,14 +390,14 @@ namespace FindBookLite.Templates
 
         /// <summary>
         /// An empty string returns empty with no "簡介" heading; a null value still goes on to
-        /// StringUtil.offSetStirng.
+        /// StringUtil.offSetString.
         /// </summary>
         private string getIntroductionValue(string sIntroduction)
         {
             if (sIntroduction == "")
                 return string.Empty;
 
-            string sValue = "簡介 : \n" + FindBookLiteLib.AppCode.StringUtil.offSetStirng(sIntroduction, 17, 0);
+            string sValue = "簡介 : \n" + FindBookLiteLib.AppCode.StringUtil.offSetString(sIntroduction, 17, 0);
             return sValue;
         }
     }

@@ -133,7 +133,7 @@ namespace FindBookLite.Templates
             }
             // The StorePrice value is shown under this label.
             sBuilder.Append("網路書店 : " + oItemVO.StorePrice + "\n");
-            string author = StringUtil.offSetStirng(oItemVO.Author, 10, 8);
+            string author = StringUtil.offSetString(oItemVO.Author, 10, 8);
             sBuilder.Append("作者 : " + author + "\n");
             return sBuilder.ToString();
         }

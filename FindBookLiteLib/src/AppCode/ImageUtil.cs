@@ -89,7 +89,7 @@ namespace FindBookLiteLib.AppCode
         /// <param name="ISBN"></param>
         public static void CreateURLImageSmall(string[] ISBN)
         {
-            string[] updatedISBN = ReplaecISBN(ISBN);
+            string[] updatedISBN = ReplaceISBN(ISBN);
             if (updatedISBN.Length == 0)
             {                 
                 return;
@@ -130,7 +130,7 @@ namespace FindBookLiteLib.AppCode
         /// </summary>
         /// <param name="sISBNSource"></param>
         /// <returns></returns>
-        private static string[] ReplaecISBN(string[] sISBNSource)
+        private static string[] ReplaceISBN(string[] sISBNSource)
         {
             string ssSaveFile = string.Empty;
             ArrayList aNewISBN = new ArrayList();
@@ -145,13 +145,13 @@ namespace FindBookLiteLib.AppCode
                     }
                 }
             }
-            string[] sISBNTagert = new string[aNewISBN.Count];
+            string[] sISBNTarget = new string[aNewISBN.Count];
             for (int loop = 0; loop < aNewISBN.Count; loop++)
             {
-                sISBNTagert[loop] = aNewISBN[loop].ToString();
+                sISBNTarget[loop] = aNewISBN[loop].ToString();
             }
             aNewISBN = null;
-            return sISBNTagert;
+            return sISBNTarget;
         }
     }
 }

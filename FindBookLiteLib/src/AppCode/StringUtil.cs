@@ -5,17 +5,17 @@ namespace FindBookLiteLib.AppCode
     public class StringUtil
     {
         /// <summary>
-        /// Cuts the text to stringMaxCout characters plus ".." and inserts a newline after every
+        /// Cuts the text to stringMaxCount characters plus ".." and inserts a newline after every
         /// nLength characters. E.g. ("abcdefg", 3, 4) gives "abcd.." then "abc\nd..". Text of
-        /// exactly stringMaxCout+1 characters is left whole; 0 disables the cut.
+        /// exactly stringMaxCount+1 characters is left whole; 0 disables the cut.
         /// </summary>
-        public static string offSetStirng(string sValue, int nLength, int stringMaxCout)
+        public static string offSetString(string sValue, int nLength, int stringMaxCount)
         {
-            if (stringMaxCout != 0)
+            if (stringMaxCount != 0)
             {
-                if (sValue.Length > stringMaxCout + 1)
+                if (sValue.Length > stringMaxCount + 1)
                 {
-                    sValue = sValue.Substring(0, stringMaxCout) + "..";
+                    sValue = sValue.Substring(0, stringMaxCount) + "..";
                 }
             }
 

@@ -21,7 +21,7 @@ namespace FindBookLiteLib.Themes
             catch (Exception)
             {
                 // Fallback palette used when the settings cannot be read.
-                this.InitDefaultColorStype();
+                this.InitDefaultColorStyle();
             }
         }
         #endregion
@@ -31,7 +31,7 @@ namespace FindBookLiteLib.Themes
         /// <summary>
         /// 初始化配色
         /// </summary>
-        private void InitDefaultColorStype()
+        private void InitDefaultColorStyle()
         {
             //List
             this.ListBackColor = Color.White;

@@ -20,7 +20,7 @@ namespace FindBookLiteLib.ValueObject
 
         // Summary:
         //     定価
-        string SuppliPrice { get; set; }
+        string SupplyPrice { get; set; }
 
         // Summary:
         //     著者名

@@ -10,7 +10,7 @@ namespace FindBookLite.ListBoxes
     /// <summary>
     /// 純內容,點擊後跳至下一頁
     /// </summary>
-    public class SearchBookHistoryListBook : ListBoxDetailBase
+    public class SearchBookHistoryListBox : ListBoxDetailBase
     {
         MyFaveBookTemplate _template;
 
