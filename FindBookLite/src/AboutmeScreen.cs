@@ -83,7 +83,7 @@ My email : support@mail.example
             this.Close();
             if (this.Continue != null)
             {
-                Continue((object)this, e);
+                Continue(this, e);
             }
         }
 

@@ -37,23 +37,23 @@ namespace FindBookLite
 			BackColor =  Color.FromArgb(32, 32, 32);
 			//
 			numPad =  new NumericPad(0, 100, Width, 200);
-			((FluidLabel) numPad.Buttons[3]).Text = "清除";
+			numPad.Buttons[3].Text = "清除";
 			numPad.EnableDoubleBuffer = false;
 			numPad.Corners = Fluid.Drawing.RoundedCorners.None;
 			numPad.Anchor = AnchorStyles.None;
-			((FluidLabel) numPad.Buttons[11]).Text = "離開";
-			((FluidControl) numPad.Buttons[11]).BackColor = Color.FromArgb(48, 0, 0);
+			numPad.Buttons[11].Text = "離開";
+			numPad.Buttons[11].BackColor = Color.FromArgb(48, 0, 0);
 			
 			// Callers get Enter only through OnEnter, which applies the empty and length checks
 			// first.
 			numPad.SpecialKeyClick += new EventHandler(numPad_SpecialKeyClick);
 			numPad.ButtonClick += new EventHandler<NumericPanelEventArgs>(numPad_ButtonClick);
 			numPad.TextChanged += new EventHandler(numPad_TextChanged);
-			((FluidLabel) numPad.Buttons[12]).Text = String.Empty;
-			((FluidControl) numPad.Buttons[12]).Enabled =  false;
+			numPad.Buttons[12].Text = String.Empty;
+			numPad.Buttons[12].Enabled =  false;
 			
-			((FluidLabel) numPad.Buttons[14]).Text = String.Empty;
-			((FluidControl) numPad.Buttons[14]).Enabled =  false;
+			numPad.Buttons[14].Text = String.Empty;
+			numPad.Buttons[14].Enabled =  false;
 			
 			// Listens for the pad's own Enter event; the panel's Enter event is raised only from
 			// OnEnter.
@@ -81,7 +81,7 @@ namespace FindBookLite
 		
 		private void textbox_TextChanged(object sender, EventArgs e)
 		{
-			string _weight = ((FluidLabel) isbnTextBox).Text;
+			string _weight = isbnTextBox.Text;
 			string _numpadText = this.numPad.Text;
 			string _inputValue = String.Empty;
 			
@@ -89,7 +89,7 @@ namespace FindBookLite
 		
 		public void Clear()
 		{
-			((FluidLabel) SelectedTextBox).Text = String.Empty;
+			SelectedTextBox.Text = String.Empty;
 			numPad.Text = String.Empty;
 		}
 		
@@ -104,9 +104,9 @@ namespace FindBookLite
 			string text = numPad.Text;
 			
 			// The equality check skips rewriting and caret moves when the text already matches.
-			if (((FluidLabel) selectedTextBox).Text != text)
+			if (selectedTextBox.Text != text)
 			{
-				((FluidLabel) selectedTextBox).Text = text;
+				selectedTextBox.Text = text;
 				// The caret goes after the last character, but its length comes from
 				// isbnTextBox, which only equals the selected box while both are the same
 				// control.
@@ -116,11 +116,11 @@ namespace FindBookLite
 		
 		public string ISBN
 		{
-			get { return ((FluidLabel) isbnTextBox).Text; }
+			get { return isbnTextBox.Text; }
 			set 
 			{ 
-				((FluidLabel) isbnTextBox).Text = value;
-				((FluidLabel) SelectedTextBox).Text = value;
+				isbnTextBox.Text = value;
+				SelectedTextBox.Text = value;
 				// Setting the pad text last raises numPad_TextChanged, which finds the box already
 				// equal and does nothing more.
 				numPad.Text = value;

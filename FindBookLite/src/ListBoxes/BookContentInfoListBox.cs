@@ -18,7 +18,7 @@ namespace FindBookLite.ListBoxes
         {
             base.InitControl();
             // This is 1500 pixels per item.
-            base.ItemHeight = 0x5dc;
+            base.ItemHeight = 1500;
             this._template = new BookContentInfoTemplate();
             base.Template = this._template;
         }

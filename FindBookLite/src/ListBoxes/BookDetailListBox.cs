@@ -58,7 +58,7 @@ namespace FindBookLite.ListBoxes
         /// <summary>
         /// 當改變 ITem 時
         /// </summary>
-        public event EventHandler SelectedItemChanged = (EventHandler)null;
+        public event EventHandler SelectedItemChanged;
 
         #endregion
 
@@ -74,7 +74,7 @@ namespace FindBookLite.ListBoxes
         {
             if (this.SelectedItemChanged != null)
             {
-                this.SelectedItemChanged((object)this, EventArgs.Empty);
+                this.SelectedItemChanged(this, EventArgs.Empty);
             }
         }
         #endregion

@@ -118,7 +118,7 @@ namespace FindBookLite.MPages
                 BookDetailSmallPanel bookDSPanel = BrowserClient.Instance.bookDSPanel;
                 // Panel height is 40 units scaled to the device, and it sits directly under the
                 // page header.
-                int nPanelHeight = (int)this.ScaleX(40);
+                int nPanelHeight = this.ScaleX(40);
                 bookDSPanel.Bounds = new System.Drawing.Rectangle(0, this.Header.Height, this.Width, nPanelHeight);
                 bookDSPanel.Visible = true;
                 bookDSPanel.SetDataSource(FindBookLiteLib.AppCode.ImageUtil.GetISBNImageFileSmall(item.ISBN), item.BookName);

@@ -331,12 +331,12 @@ namespace FindBookLiteLib.DAO
                 {
                     oItemReVo = new Book66Item();
 
-                    oItemReVo.ImageURL = (string)rdrSource.GetString(1);
-                    oItemReVo.ISBN = (string)rdrSource.GetString(2);
-                    oItemReVo.BookName = (string)rdrSource.GetString(3);
-                    oItemReVo.Author = (string)rdrSource.GetString(4);
-                    oItemReVo.Introduction = (string)rdrSource.GetString(5);
-                    oItemReVo.StorePrice = (string)rdrSource.GetString(6);
+                    oItemReVo.ImageURL = rdrSource.GetString(1);
+                    oItemReVo.ISBN = rdrSource.GetString(2);
+                    oItemReVo.BookName = rdrSource.GetString(3);
+                    oItemReVo.Author = rdrSource.GetString(4);
+                    oItemReVo.Introduction = rdrSource.GetString(5);
+                    oItemReVo.StorePrice = rdrSource.GetString(6);
 
 
                     oItemReList.Add(oItemReVo); 
@@ -498,15 +498,15 @@ namespace FindBookLiteLib.DAO
                 while (rdrSource.Read())
                 {
                     oBookVO = new BookDetail();
-                    oBookVO.ISBN = (string)rdrSource.GetString(0);
-                    oBookVO.BookName = (string)rdrSource.GetString(1);
-                    oBookVO.Introduction = (string)rdrSource.GetString(2);
-                    oBookVO.Price = (string)rdrSource.GetString(3);
-                    oBookVO.PublicDate = (string)rdrSource.GetString(4);
-                    oBookVO.Author = (string)rdrSource.GetString(5);
-                    oBookVO.CreateDateTime = (DateTime)rdrSource.GetDateTime(6);
-                    oBookVO.Publisher = (string)rdrSource.GetString(7);
-                    oBookVO.FullIntroduction = (string)rdrSource.GetString(8);
+                    oBookVO.ISBN = rdrSource.GetString(0);
+                    oBookVO.BookName = rdrSource.GetString(1);
+                    oBookVO.Introduction = rdrSource.GetString(2);
+                    oBookVO.Price = rdrSource.GetString(3);
+                    oBookVO.PublicDate = rdrSource.GetString(4);
+                    oBookVO.Author = rdrSource.GetString(5);
+                    oBookVO.CreateDateTime = rdrSource.GetDateTime(6);
+                    oBookVO.Publisher = rdrSource.GetString(7);
+                    oBookVO.FullIntroduction = rdrSource.GetString(8);
                     oBookVO.IsExist = true;
                 }
 
@@ -538,10 +538,10 @@ namespace FindBookLiteLib.DAO
                 while (rdrSource.Read())
                 {
                     oStorePriceVO = new StorePrice();
-                    oStorePriceVO.SupplyStore = (string)rdrSource.GetString(0);
-                    oStorePriceVO.Price = (string)rdrSource.GetString(1);
-                    oStorePriceVO.TotalPrice = (string)rdrSource.GetString(2);
-                    oStorePriceVO.FreightageCost = (string)rdrSource.GetString(3);
+                    oStorePriceVO.SupplyStore = rdrSource.GetString(0);
+                    oStorePriceVO.Price = rdrSource.GetString(1);
+                    oStorePriceVO.TotalPrice = rdrSource.GetString(2);
+                    oStorePriceVO.FreightageCost = rdrSource.GetString(3);
                     oStorePriceVO.IsCheap =  rdrSource.GetInt16(4)==0?false:true; 
 
                     oStorePriceList.Add(oStorePriceVO); 
@@ -1066,7 +1066,7 @@ namespace FindBookLiteLib.DAO
                 //若有主藏DATA 塞DATA至VOB.
                 while (rdrSource.Read())
                 {
-                    oBookVO = queryBookDetailByDB((string)rdrSource.GetString(0));
+                    oBookVO = queryBookDetailByDB(rdrSource.GetString(0));
                     oVoListSource.Add(oBookVO);
                 }
 
@@ -1231,7 +1231,7 @@ namespace FindBookLiteLib.DAO
                 //若有主藏DATA 塞DATA至VOB.
                 while (rdrSource.Read())
                 {
-                    oBookVO = queryBookDetailByDB((string)rdrSource.GetString(0));
+                    oBookVO = queryBookDetailByDB(rdrSource.GetString(0));
                     if (oBookVO == null)
                     {
                         continue;
