@@ -62,8 +62,7 @@ My email : support@mail.example
             this.Controls.Add(lblContext);
 
             // The button is centred: (240 - 100) / 2 = 70.
-            FluidButton okBtn = new FluidButton("繼續使用", (240 - 100) / 2, 260, 100, 32);
-            this.okBtn = okBtn;
+            this.okBtn = new FluidButton("繼續使用", (240 - 100) / 2, 260, 100, 32);
             okBtn.BackColor = MobileUtility.MobileColor.GetColor("#1338B9");
             okBtn.Click += new EventHandler(okBtn_Click);
             okBtn.ForeColor = Color.White;
@@ -96,9 +95,8 @@ My email : support@mail.example
         {
             base.OnSizeChanged(oldSize, newSize);
 
-            int width = this.Width;
             // Re-centring on every resize keeps the button in the middle for any width.
-            this.okBtn.Left = (width - this.okBtn.Width) / 2;
+            this.okBtn.Left = (this.Width - this.okBtn.Width) / 2;
         }
 
      

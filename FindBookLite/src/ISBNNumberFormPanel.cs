@@ -61,12 +61,9 @@ namespace FindBookLite
 			numPad.Anchor = AnchorStyles.None;
 			this.Controls.Add(numPad);
 			
-			string text =  "請輸入 ISBN 碼";
-			int offset = 5;
-			
 			// Passing the label by ref makes AddTextLabel assign isbnLabel as well as returning
 			// the box.
-			isbnTextBox = AddTextLabel(text, offset, ref this.isbnLabel, true);
+			isbnTextBox = AddTextLabel("請輸入 ISBN 碼", 5, ref this.isbnLabel, true);
 			isbnTextBox.TextChanged += new EventHandler(textbox_TextChanged);
 			
 			isbnTextBox.Top += 4;
@@ -81,10 +78,6 @@ namespace FindBookLite
 		
 		private void textbox_TextChanged(object sender, EventArgs e)
 		{
-			string _weight = isbnTextBox.Text;
-			string _numpadText = this.numPad.Text;
-			string _inputValue = String.Empty;
-			
 		}
 		
 		public void Clear()
@@ -222,17 +215,15 @@ namespace FindBookLite
 		protected override void OnSizeChanged(Size oldSize, Size newSize)
 		{
 			base.OnSizeChanged(oldSize, newSize);
-			int nWidth0 = Width;
-			int nHeight0 = Height;
 			// A taller-than-wide panel stacks the pad under the text box; otherwise the pad sits
 			// to its right.
-			if (nHeight0 > nWidth0 )
+			if (Height > Width)
 			{
-				LayoutVertical(nWidth0);
+				LayoutVertical(Width);
 			}
 			else
 			{
-				LayoutHorizontal(nHeight0);
+				LayoutHorizontal(Height);
 			}
 		}
 		

@@ -200,8 +200,7 @@ namespace FindBookLite.AppCode
         public NotifyList GetToday66List(int pageIndex)
         {
             // Each call loads one page of the daily list, selected by pageIndex.
-            IList<Book66Item> book66List = null;
-            book66List = FinBDAO.getToday66List(pageIndex);
+            IList<Book66Item> book66List = FinBDAO.getToday66List(pageIndex);
             NotifyList source = new NotifyList();
             foreach (object item in book66List)
             {

@@ -109,7 +109,6 @@ namespace FindBookLite.ListBoxes
         /// <returns></returns>
         private NotifyList ConvertToItemList(BookDetail bookDetailVO)
         {
-            int storeListCount = bookDetailVO.SupplyStoreList.Count;
             KeyValueItem item = null;
             NotifyList source = new NotifyList();
 

@@ -48,8 +48,7 @@ namespace FindBookLite.ListBoxes
 			}
 			catch (Exception eException)
 			{
-				string error = eException.Message;
-				MessageDialog.Show(error, "", null);
+				MessageDialog.Show(eException.Message, "", null);
 				return;
 			}
 		}
@@ -106,8 +105,7 @@ namespace FindBookLite.ListBoxes
 			}
 			catch (Exception eException)
 			{
-				string error = eException.Message;
-				MessageDialog.Show(error, "", null);
+				MessageDialog.Show(eException.Message, "", null);
 				return;
 			}
 		}
@@ -134,7 +132,6 @@ namespace FindBookLite.ListBoxes
 		
 		private  void mBWEventImgURL_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			bool  flag = e.Cancelled;
 			// The worker is disposed whether it was cancelled or not, and its result is ignored.
 			this.mBWEventImgURL.Dispose();
 			this.mBWEventImgURL = null;

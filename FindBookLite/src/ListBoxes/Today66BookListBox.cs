@@ -48,8 +48,7 @@ namespace FindBookLite.ListBoxes
             }
             catch (Exception ex)
             {
-                string msg = ex.Message;
-                MessageDialog.Show(msg, "", null);
+                MessageDialog.Show(ex.Message, "", null);
             }
         }
 
@@ -147,8 +146,7 @@ namespace FindBookLite.ListBoxes
             }
             catch (Exception ex)
             {
-                string msg = ex.Message;
-                MessageDialog.Show(msg, "", null);
+                MessageDialog.Show(ex.Message, "", null);
             }
         }
 

@@ -116,10 +116,8 @@ namespace FindBookLite.MPages
         {
             //取得目前我的收藏中被選取的書籍
             faveBookSelectItem = faveListBox.SelectItem;
-            BookDetail detailBook = null;
-
             //用isbn號碼來判斷目前的書籍是否已經採集過其詳細介紹,這個在下一頁的設定內頁動作中會設定
-            detailBook = ListBuilder.Instance.GetBookDetailByDB(faveBookSelectItem.ISBN);
+            BookDetail detailBook = ListBuilder.Instance.GetBookDetailByDB(faveBookSelectItem.ISBN);
 
 
             //取得目前選取書籍的isbn號碼
@@ -140,8 +138,7 @@ namespace FindBookLite.MPages
                 }
                 catch (Exception ex)
                 {
-                    string errorMsg = ex.Message;
-                    MessageDialog.Show(errorMsg, "", null);
+                    MessageDialog.Show(ex.Message, "", null);
                 }
             }
             else//若曾經採集過直接跳到下一頁的設定內頁動作
@@ -180,8 +177,7 @@ namespace FindBookLite.MPages
             }
             catch (Exception ex)
             {
-                string errorMsg = ex.Message;
-                MessageDialog.Show(errorMsg, "", null);
+                MessageDialog.Show(ex.Message, "", null);
             }
         }
 

@@ -309,8 +309,7 @@ namespace FindBookLite.MPages
             }
             catch (Exception ex)
             {
-                string msg = ex.Message;
-                MessageDialog.Show(msg, "", null);
+                MessageDialog.Show(ex.Message, "", null);
             }
 
         }
@@ -328,8 +327,7 @@ namespace FindBookLite.MPages
             }
             catch (Exception ex)
             {
-                string msg = ex.Message;
-                MessageDialog.Show(msg, "", null);
+                MessageDialog.Show(ex.Message, "", null);
             }
         }
 
@@ -350,9 +348,7 @@ namespace FindBookLite.MPages
             string isbn = this.historySelectItem.ISBN;
             ImageUtil.CreateURLImageSmall(new string[] { isbn });
             
-            BookDetail item = null;
-
-            item = ListBuilder.Instance.GetBookDetailByDB(isbn);
+            BookDetail item = ListBuilder.Instance.GetBookDetailByDB(isbn);
             
             if (item == null)
             {
@@ -363,8 +359,7 @@ namespace FindBookLite.MPages
                 }
                 catch (Exception ex)
                 {
-                    string msg = ex.Message;
-                    MessageDialog.Show(msg, "", null);
+                    MessageDialog.Show(ex.Message, "", null);
                 }
             }
             else

@@ -236,9 +236,7 @@ namespace FindBookLite.MPages
             }
             catch (Exception ee)
             {
-                string str = ee.Message;
-
-                MessageDialog.Show(str, "");
+                MessageDialog.Show(ee.Message, "");
             }
           
         }
@@ -274,9 +272,7 @@ namespace FindBookLite.MPages
                 }
                 catch (Exception ee)
                 {
-                    string str = ee.Message;
-
-                    MessageDialog.Show(str, "");
+                    MessageDialog.Show(ee.Message, "");
                 }
             }
             else

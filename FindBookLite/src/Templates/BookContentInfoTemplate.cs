@@ -24,15 +24,14 @@ namespace FindBookLite.Templates
             Bounds = new Rectangle(0, 0, 240, 35);
             // The label nearly fills the 35-pixel row and is anchored on all four sides, so it
             // grows with the row.
-            FluidLabel textElement = new FluidLabel(string.Empty, 3, 3, 240, 30);
-            textElement.Alignment = StringAlignment.Near;
+            this.lblItem = new FluidLabel(string.Empty, 3, 3, 240, 30);
+            lblItem.Alignment = StringAlignment.Near;
             // NoClip lets long text draw past the label's edges instead of being cut off.
-            textElement.Format = new StringFormat(StringFormatFlags.NoClip);
-            textElement.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.lblItem = textElement;//動完後傳入給lblItem
-            textElement.Font
+            lblItem.Format = new StringFormat(StringFormatFlags.NoClip);
+            lblItem.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            lblItem.Font
                 = new Font(FontFamily.GenericSansSerif, 11, FontStyle.Bold);
-            Controls.Add(textElement);
+            Controls.Add(lblItem);
         }
 
         protected override void OnBindValue(object value)

@@ -38,7 +38,6 @@ namespace FindBookLite.Templates
         protected override void InitControl()
         {
             base.InitControl();
-            Font fFontDefault = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold);
             // Base row size is 240x34; controls below that height rely on the list sizing the row,
             // and several anchor to the row edges.
             this.Bounds = new Rectangle(0, 0, 240, 34);
@@ -155,7 +154,6 @@ namespace FindBookLite.Templates
         /// </summary>
         void CreateBookBaseInfoTemplate()
         {
-            Image iDemo = FindBookLite.Properties.Resources.DemoEmpty;
             btnBookImage = new FluidButton();
             btnBookImage.Bounds = new Rectangle(10, 5, 49, 49);
             btnBookImage.Enabled = false;
@@ -310,15 +308,12 @@ namespace FindBookLite.Templates
                     InitStorePriceTemplateControl();
                     InitStorePriceTemplateControl2();
 
-                    StorePrice item = null;
-                    StorePrice item2 = null;
-
                     // Indexes 0 and 1 are read without a length check, so the array must hold at
                     // least two slots; slot 1 may be null to show a single store.
                     StorePrice[] valueObject = (StorePrice[])bodyValue.ItemValue3;
 
-                    item =valueObject[0];
-                    item2 = valueObject[1];
+                    StorePrice item = valueObject[0];
+                    StorePrice item2 = valueObject[1];
                     
                     lblStoreName.Text = item.SupplyStore;
                     lblStorePrice.Text = item.TotalPrice;
@@ -397,8 +392,7 @@ namespace FindBookLite.Templates
             if (sIntroduction == "")
                 return string.Empty;
 
-            string sValue = "簡介 : \n" + FindBookLiteLib.AppCode.StringUtil.offSetString(sIntroduction, 17, 0);
-            return sValue;
+            return "簡介 : \n" + FindBookLiteLib.AppCode.StringUtil.offSetString(sIntroduction, 17, 0);
         }
     }
 }

@@ -29,8 +29,6 @@ namespace FindBookLite.Templates
             base.Bounds = new Rectangle(0, 0, 240, 35);
 
             Image image1 = FindBookLite.Properties.Resources.DemoEmpty;
-            int width = image1.Width;
-            int height = image1.Height;
 
             // 小圖
             this.btnBookImage = new FluidButton("", 7, 7, 48, 48);

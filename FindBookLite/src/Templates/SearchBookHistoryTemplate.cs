@@ -27,8 +27,6 @@ namespace FindBookLite.Templates
         protected override void InitControl()//呼叫其父類別的方法,實現控制
         {
             base.InitControl();
-            System.Drawing.Font  mBMFontPro
-                = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold);
             // The row height here is also the height the list gives each entry drawn with this
             // template.
             Bounds = new Rectangle(0, 0, 240, 50);
@@ -36,7 +34,6 @@ namespace FindBookLite.Templates
 
         protected override void OnBindValue(object value)
         {
-            KeyValueItem item = value as KeyValueItem;
         }
     }
 }

@@ -26,13 +26,10 @@ namespace FindBookLite.Templates
         {
             base.InitControl();
 
-            Font fontItem = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold);
             // This is the design-time row size. Child positions assume a 240-pixel width.
             this.Bounds = new Rectangle(0, 0, 240, 50);
 
             Image image1 = FindBookLite.Properties.Resources.DemoEmpty;
-            int width = image1.Width;
-            int height = image1.Height;
 
             // 小圖
             this.btnBookImage = new FluidButton("", 7, 7, 48, 48);
@@ -68,7 +65,6 @@ namespace FindBookLite.Templates
 
         private void bpoint_Click(object sender, EventArgs e)
         {
-            FluidButton fluidbtn = sender as FluidButton;
             MessageDialog.Show("測試 Click Event", "OK");
         }
 

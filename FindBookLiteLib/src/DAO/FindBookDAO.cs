@@ -264,8 +264,7 @@ namespace FindBookLiteLib.DAO
         {
             //取得年月日時 2010123114
             string sToday = System.DateTime.Now.ToString("yyyyMMddHH");
-            IList<Book66Item> oItemReList = null;
-            oItemReList = queryToday66ListByDB(sToday);
+            IList<Book66Item> oItemReList = queryToday66ListByDB(sToday);
             return oItemReList;
         }
 
@@ -279,8 +278,7 @@ namespace FindBookLiteLib.DAO
         {
             //取得年月日時 2010123114
             string sToday = System.DateTime.Now.ToString("yyyyMMddHH");
-            IList<Book66Item> oItemReList=null;
-            oItemReList = queryToday66ListByDB(sToday);
+            IList<Book66Item> oItemReList = queryToday66ListByDB(sToday);
             if (oItemReList.Count == 0)
             {
                 oItemReList = getToday66ListWebCall(sToday, pageIndex);
