@@ -36,12 +36,12 @@ namespace FindBookLite
             this.GradientFillOffset = 25;
 
             // 建立四個按鈕
-            this.buttons[0] = btn1 = new FluidButton("", 8, 8, ButtonWidth, ButtonHeight);
+            this.buttons[0] = btn1 = new FluidButton("", Space, ButtonTop, ButtonWidth, ButtonHeight);
             // Left edges step by ButtonWidth plus Space, which is 58. That gives 8, 66, 124 and
             // 182.
-            this.buttons[1] = btn2 = new FluidButton("", 66, 8, ButtonWidth, ButtonHeight);
-            this.buttons[2] = btn3 = new FluidButton("", 124, 8, ButtonWidth, ButtonHeight);
-            this.buttons[3] = btn4 = new FluidButton("", 182, 8, ButtonWidth, ButtonHeight);
+            this.buttons[1] = btn2 = new FluidButton("", 66, ButtonTop, ButtonWidth, ButtonHeight);
+            this.buttons[2] = btn3 = new FluidButton("", 124, ButtonTop, ButtonWidth, ButtonHeight);
+            this.buttons[3] = btn4 = new FluidButton("", 182, ButtonTop, ButtonWidth, ButtonHeight);
 
 
 

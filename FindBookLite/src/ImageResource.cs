@@ -6,7 +6,7 @@ namespace FindBookLite
 {
     public static class ImageResource
     {
-        private const string ImgCacheTemp = "Resources";
+        private const string ResourceFolder = "Resources";
 
         /// <summary>
         /// Resolved once, from the first module of the running assembly, so images are always read
@@ -18,7 +18,7 @@ namespace FindBookLite
         public static Image getImage(string fileName)//取得照片
         {
             // Example: a fileName of "minus.png" gives "<program folder>\Resources\minus.png".
-            string filePath = mobileAppPath + "\\" + "Resources" + "\\" + fileName;
+            string filePath = mobileAppPath + "\\" + ResourceFolder + "\\" + fileName;
             Image img = null;
             // A missing file returns null instead of throwing, so every property below can hand
             // back null.

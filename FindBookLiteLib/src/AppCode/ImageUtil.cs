@@ -56,7 +56,7 @@ namespace FindBookLiteLib.AppCode
             //需使用相同的處理邏輯，若無找到暫存相關圖檔則回demoEmpty
             //由於target看不到第一次取得的圖檔，此處只好模擬相同載入動作
 
-          string imgPath = mobileAppPath + @"\ImgCacheTemp\" + ISBN + "_s.jpg";
+          string imgPath = mobileAppPath + @"\" + ImgCacheTemp + @"\" + ISBN + "_s.jpg";
 
             Image img = null;
             if (File.Exists(imgPath) == true)  
@@ -94,7 +94,7 @@ namespace FindBookLiteLib.AppCode
             {                 
                 return;
             }
-            string BaseImgFileName = mobileAppPath + @"\ImgCacheTemp\";
+            string BaseImgFileName = mobileAppPath + @"\" + ImgCacheTemp + @"\";
             if (Directory.Exists(BaseImgFileName) == false)
             {
                 Directory.CreateDirectory(BaseImgFileName);
@@ -110,7 +110,7 @@ namespace FindBookLiteLib.AppCode
             {
                 ImgOriginalFile = (byte[])arrImageStream[loop];
 
-                string ssSaveFile = mobileAppPath + @"\ImgCacheTemp\" + updatedISBN[loop] + "_s.jpg";
+                string ssSaveFile = mobileAppPath + @"\" + ImgCacheTemp + @"\" + updatedISBN[loop] + "_s.jpg";
                 if (File.Exists(ssSaveFile) == false && ImgOriginalFile != null)
                 {
                     ImgNew = MobileUtility.MobileImage.ByteConvertToImage(ImgOriginalFile);
@@ -136,7 +136,7 @@ namespace FindBookLiteLib.AppCode
             ArrayList aNewISBN = new ArrayList();
             for (int loop = 0; loop < sISBNSource.Length; loop++)
             {
-                ssSaveFile = mobileAppPath + @"\ImgCacheTemp\" + sISBNSource[loop] + "_s.jpg";
+                ssSaveFile = mobileAppPath + @"\" + ImgCacheTemp + @"\" + sISBNSource[loop] + "_s.jpg";
                 if (File.Exists(ssSaveFile) == false)
                 {
                     if (aNewISBN.Contains(sISBNSource[loop]) == false)
